@@ -4,14 +4,6 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using System.Collections;
 
-enum INPUT_STATE
-{
-	NO_TOUCH = 0,
-	DOWN,
-	DOWNED,
-	UP,
-}
-
 class CInputManager : MonoBehaviour
 {
 	/************************************************************************/

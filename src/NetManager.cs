@@ -61,6 +61,11 @@ public class NetManager : MonoBehaviour
 		m_szIPAddress[0]		= "203.0.113.10";
 		m_szIPAddress[1]		= "203.0.113.10";
 		m_szIPAddress[2]		= "203.0.113.10";
+		// The setting GAME_SERVER_IP, where given, replaces the three addresses; the ports stay.
+		string szServerIP		= System.Environment.GetEnvironmentVariable("GAME_SERVER_IP");
+		if (!string.IsNullOrEmpty(szServerIP)) {
+			m_szIPAddress[0]	= m_szIPAddress[1] = m_szIPAddress[2] = szServerIP;
+		}
 		
 		m_nPort[0]				= 8203;
 		m_nPort[1]				= 8204;

@@ -24,14 +24,7 @@ public enum INPUT_STATE
     DOWN,
     DOWNED,
     UP,
-};
-public enum TEXTURE_STATE
-{
-    normal = 0,
-    hover,
-    armed,
-    nouse,
-    all,
+    STAY,
 };
 public enum CONTROL_STATE
 { 
@@ -95,7 +88,7 @@ public enum TUTO_STATE
  
 namespace Network
 {
-    internal static class Protocol
+    internal static class CMID
     {
         //********************* 공통부분 *************************//
         public const ushort HEADER_SIZE = 10;

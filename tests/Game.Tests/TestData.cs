@@ -1,0 +1,27 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// One temporary data folder for the whole run: the options file path is fixed the first time
+// CXMLManager is used.
+static class TestData
+{
+	private static string s_strPath;
+
+	public static string Path
+	{
+		get
+		{
+			if (s_strPath == null)
+			{
+				s_strPath = Directory.CreateTempSubdirectory("game-tests-").FullName;
+				Application.persistentDataPath = s_strPath;
+				// The game's server is the stand-in on this machine, never the fixed address.
+				System.Environment.SetEnvironmentVariable("GAME_SERVER_IP", "127.0.0.1");
+			}
+			return s_strPath;
+		}
+	}
+}
