@@ -10,6 +10,9 @@ static class TestData
 {
 	private static string s_strPath;
 
+	/// <summary>Points the game at the test data folder before anything reads it.</summary>
+	public static void Use() { string strPath = Path; }
+
 	public static string Path
 	{
 		get

@@ -1,0 +1,12 @@
+#!/usr/bin/env bash
+# The start: the game server stand-in on 127.0.0.1 and the game against it. The game's commands
+# come from standard input; arguments (--reward N) go to the server.
+set -e
+cd "$(dirname "$0")/.."
+dotnet build -v q stubs/GameServer/GameServer.csproj
+dotnet build -v q example/example.csproj
+dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll "$@" &
+SERVER=$!
+trap 'kill $SERVER' EXIT
+sleep 1
+GAME_SERVER_IP=127.0.0.1 dotnet example/bin/Debug/net10.0/example.dll
