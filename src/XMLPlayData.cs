@@ -35,6 +35,8 @@ class XMLPlayData
         {
             strPath = Application.dataPath + "/Resources/_Play_" + Global.GetSystemData();
         }
+        // The Resources folder under the data path does not exist until the first save.
+        Directory.CreateDirectory(Path.GetDirectoryName(strPath));
         
         return SaveXMLData(strPath, alTutorialData);
     }
