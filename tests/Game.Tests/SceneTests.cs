@@ -10,17 +10,9 @@ public class SceneTests
 {
 	private readonly Host m_host = new Host(false, TextWriter.Null);
 
-	// Boots to the menu, past the first-run tutorial unless asked for.
-	private void BootToMenu()
-	{
-		TestData.Use();
-		CXMLManager.Init();
-		CXMLManager.SetOptionData(10, 1);
-		m_host.Boot();
-		m_host.Execute("wait 8");
-	}
+	private void BootToMenu() { TestData.BootToMenu(m_host); }
 
-	private static GameManager Game() { return GameObject.Find("Main").GetComponent<GameManager>(); }
+	private static GameManager Game() { return TestData.Game(); }
 
 	[Fact]
 	public void BootStartsItsManagersAndLoadsTheGameSceneBehindTheLoadingImage()

@@ -10,6 +10,18 @@ static class TestData
 {
 	private static string s_strPath;
 
+	/// <summary>Boots the host to the menu, past the first-run tutorial.</summary>
+	public static void BootToMenu(Host host)
+	{
+		Use();
+		CXMLManager.Init();
+		CXMLManager.SetOptionData(10, 1);
+		host.Boot();
+		host.Execute("wait 8");
+	}
+
+	public static GameManager Game() { return GameObject.Find("Main").GetComponent<GameManager>(); }
+
 	/// <summary>Points the game at the test data folder before anything reads it.</summary>
 	public static void Use() { string strPath = Path; }
 

@@ -1,0 +1,256 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Solo play, replay recording, shop and options through the host's scenes.
+/// </summary>
+public class PlayTests
+{
+	private readonly Host m_host = new Host(false, TextWriter.Null);
+
+	private static string Text(string strName) { return GameObject.Find(strName).GetComponent<SpriteText>().Text; }
+	private static CUIBase Step(int nStep) { return GameObject.Find("UIMain").GetComponent<UIMain>().m_oaStep[nStep]; }
+
+	// Runs frames until the ball falls through the given height.
+	private void WaitBallFalling(float fHeight)
+	{
+		Transform trsBall = TestData.Game().m_trsBall;
+		for (int i = 0; i < 500 && !(trsBall.rigidbody.velocity.y < -20f && trsBall.position.y < fHeight); ++i)
+		{
+			m_host.Frames(1);
+		}
+	}
+
+	// Drops the ball into the window of a touch in front of the character and presses its key:
+	// A kick (distance 33), S knee (18), D heading (above the head).
+	private void Touch(string strKey)
+	{
+		GameManager csGame = TestData.Game();
+		float fLen = strKey == "A" ? 33f : (strKey == "S" ? 18f : 0f);
+		float fHeight = strKey == "A" ? 40f : (strKey == "S" ? 58f : 113f);
+		Vector3 v3Front = csGame.m_trsMainChar.forward;
+		v3Front.y = 0f;
+		Vector3 v3Pos = csGame.m_trsMainChar.position + v3Front.normalized * fLen;
+		csGame.m_trsBall.position = new Vector3(v3Pos.x, fHeight, v3Pos.z);
+		csGame.m_trsBall.rigidbody.velocity = new Vector3(0f, -60f, 0f);
+		m_host.Execute("key " + strKey);
+		m_host.Execute("wait 0.5");
+	}
+
+	private void StartGame()
+	{
+		TestData.BootToMenu(m_host);
+		m_host.Execute("tap 0.Start");
+		m_host.Execute("wait 3");
+	}
+
+	[Fact]
+	public void AKickScoresAndLostHeartsEndTheGameWithTheResultAndANewBest()
+	{
+		TestData.BootToMenu(m_host);
+		CXMLManager.ClearScore();
+		string[] strBefore = Directory.Exists(TestData.Path + "/Resources") ? Directory.GetFiles(TestData.Path + "/Resources") : new string[0];
+		m_host.Execute("tap 0.Start");
+		WaitBallFalling(45f);
+		m_host.Execute("key A");
+		m_host.Execute("wait 0.5");
+		Assert.Equal("1", Text("PointText"));
+
+		bool isMission = false;
+		for (int i = 0; i < 60 && TestData.Game().m_eGameState == GAME_STATE.PLAY; ++i)
+		{
+			m_host.Execute("wait 1");
+			isMission |= TestData.Game().IsMission() && GameObject.Find("Mission") != null;
+		}
+		Assert.True(isMission);
+		Assert.Equal(GAME_STATE.RESULT, TestData.Game().m_eGameState);
+		Assert.Equal("1", Text("ResultKick"));
+		Assert.Equal("1", Text("ResultTotal"));
+		Assert.Equal(1, CXMLManager.GetOptionData(Define.OPTION_LAST_SCORE));
+		// The game's frames were saved as a recording when it ended.
+		Assert.True(Directory.GetFiles(TestData.Path + "/Resources", "_Play_*.xml").Length > strBefore.Length);
+	}
+
+	[Fact]
+	public void F5AndF6RecordAndSaveAReplayByHand()
+	{
+		StartGame();
+		m_host.Execute("key Escape");
+		Directory.CreateDirectory(TestData.Path + "/Resources");
+		foreach (string strFile in Directory.GetFiles(TestData.Path + "/Resources", "_Play_*.xml"))
+		{
+			File.Delete(strFile);
+		}
+		m_host.Execute("key F5");
+		m_host.Execute("wait 1");
+		m_host.Execute("key F6");
+		m_host.Execute("wait 0.1");
+
+		string[] strFiles = Directory.GetFiles(TestData.Path + "/Resources", "_Play_*.xml");
+		Assert.Single(strFiles);
+		Assert.Contains("<Data_", File.ReadAllText(strFiles[0]));
+	}
+
+	[Fact]
+	public void ComboPointsGrowWhenTheTouchChanges()
+	{
+		StartGame();
+		string[] strKeys = { "S", "A", "D", "D" };
+		// Knee 2 + combo 1, kick 1 + combo 1, heading 3 + combo 2, heading again 3 without combo.
+		string[] strPoints = { "3", "5", "10", "13" };
+		for (int i = 0; i < strKeys.Length; ++i)
+		{
+			Touch(strKeys[i]);
+			Assert.Equal(strPoints[i], Text("PointText"));
+		}
+	}
+
+	[Fact]
+	public void EveryFifthComboAddsAHeartUpToTen()
+	{
+		StartGame();
+		for (int i = 0; i < 25; ++i)
+		{
+			Touch(i % 2 == 0 ? "S" : "A");
+		}
+		Assert.Equal("+5", Text("HeartPlusText"));
+		string strPoint = Text("PointText");
+		for (int i = 25; i < 30; ++i)
+		{
+			Touch(i % 2 == 0 ? "S" : "A");
+		}
+		Assert.Equal("+5", Text("HeartPlusText"));
+		Assert.NotEqual(strPoint, Text("PointText"));
+	}
+
+	[Fact]
+	public void AMissionStepMustMatchItsTouch()
+	{
+		StartGame();
+		GameManager csGame = TestData.Game();
+		csGame.CreateMission();
+		string strFirst = Step(0).m_Textures.nouse.name;
+		int nFirst = strFirst[strFirst.Length - 1] - '0';
+		string[] strKeys = { "A", "S", "D" };
+
+		// A wrong first touch is ignored.
+		Touch(strKeys[(nFirst + 1) % 3]);
+		Assert.True(csGame.IsMission());
+		Assert.Equal(strFirst, Step(0).m_Textures.nouse.name);
+
+		Touch(strKeys[nFirst]);
+		Assert.Equal("MissionIcon" + (nFirst + 3), Step(0).m_Textures.nouse.name);
+
+		// The ball on the ground fails the next step and ends the mission.
+		string strSecond = Step(1).m_Textures.nouse.name;
+		for (int i = 0; i < 300 && csGame.IsMission(); ++i)
+		{
+			m_host.Frames(1);
+		}
+		Assert.False(csGame.IsMission());
+		Assert.Equal("MissionIcon" + (strSecond[strSecond.Length - 1] - '0' + 6), Step(1).m_Textures.nouse.name);
+	}
+}
+
+public class ShopAndOptionTests
+{
+	private readonly Host m_host = new Host(false, TextWriter.Null);
+
+	private static CUIBase Shop(int nIndex) { return GameObject.Find("UIMain").GetComponent<UIMain>().m_uiShop[nIndex]; }
+
+	private void BootWithBest(int nBest)
+	{
+		TestData.Use();
+		CXMLManager.Init();
+		CXMLManager.ClearScore();
+		CXMLManager.SetOptionData(Define.OPTION_LAST_SCORE, nBest);
+		CXMLManager.SetOptionData(Define.OPTION_BALL_INFO_LOCK, 1);
+		CXMLManager.SetOptionData(Define.OPTION_SHOES_KIND, 0);
+		CXMLManager.SetOptionData(Define.OPTION_BALL_KIND, 0);
+		TestData.BootToMenu(m_host);
+	}
+
+	[Fact]
+	public void ChosenShoesBallAndColourAreSavedAndShownOnTheCharacter()
+	{
+		BootWithBest(500);
+		GameManager csGame = TestData.Game();
+		m_host.Execute("tap 2.Shop");
+		m_host.Execute("wait 1.2");
+		m_host.Execute("tap 2.Shoes1");
+		m_host.Execute("tap 5.Ball2");
+		Assert.Equal(1, CXMLManager.GetOptionData(Define.OPTION_SHOES_KIND));
+		Assert.Equal(2, CXMLManager.GetOptionData(Define.OPTION_BALL_KIND));
+		Assert.Same(csGame.m_matChar[2], csGame.m_skinRenderChar.sharedMaterials[2]);
+		Assert.Same(csGame.m_meshFootBall[2], csGame.m_objRealBall.GetComponent<MeshFilter>().mesh);
+
+		// The colour square lies at GUI x 100..300, y 230..430: this touch is half saturated, 90 % bright.
+		m_host.Execute("tap 6.ColorShirts");
+		m_host.Execute("touch 200 550");
+		Color clrShirts = csGame.m_matColorItem[0].color;
+		Assert.Equal(0.9f, clrShirts.r, 2);
+		Assert.Equal(0.45f, clrShirts.g, 2);
+		m_host.Execute("tap 100.ColorOK");
+		Assert.Equal(229114114, CXMLManager.GetOptionData(Define.OPTION_TILT_ZERO_X_POS));
+		Assert.Equal(clrShirts.g, Shop(10).m_v4Color.g, 2);
+	}
+
+	[Fact]
+	public void ShopItemsOpenAtTheirBestScores()
+	{
+		BootWithBest(0);
+		// Shoes1 opens at 20, Ball1 at 50, Ball2 at 100, the colours at 500 (the package then hides).
+		int[] nBests = { 0, 20, 50, 100, 500 };
+		bool[][] isOpen =
+		{
+			new bool[] { false, false, false, false },
+			new bool[] { true, false, false, false },
+			new bool[] { true, true, false, false },
+			new bool[] { true, true, true, false },
+			new bool[] { true, true, true, true },
+		};
+		for (int i = 0; i < nBests.Length; ++i)
+		{
+			CXMLManager.SetOptionData(Define.OPTION_LAST_SCORE, nBests[i]);
+			m_host.Execute("tap 2.Shop");
+			m_host.Execute("wait 1.2");
+			Assert.Equal(isOpen[i][0], !Shop(2).m_isNoUse);
+			Assert.Equal(isOpen[i][1], !Shop(4).m_isNoUse);
+			Assert.Equal(isOpen[i][2], !Shop(5).m_isNoUse);
+			Assert.Equal(isOpen[i][3], !Shop(6).m_isNoUse);
+			Assert.Equal(i < 4, !Shop(0).m_isNoUse);
+			m_host.Execute("tap 9.ShopBack");
+			m_host.Execute("wait 1.2");
+		}
+	}
+
+	[Fact]
+	public void OptionsAreObeyedAtOnceAndKeptAfterABoot()
+	{
+		TestData.BootToMenu(m_host);
+		CXMLManager.SetOptionData(Define.OPTION_BGM, 1);
+		CXMLManager.SetOptionData(Define.OPTION_EFFECT, 1);
+		CXMLManager.SetOptionData(Define.OPTION_GUIDE, 1);
+		CXMLManager.SetOptionData(Define.OPTION_CAMERA_MODE, 1);
+		CXMLManager.SetOptionData(Define.OPTION_CONTROL, 0);
+		CSoundManager csSound = LoadingManager.GetSoundManager();
+		m_host.Execute("tap 3.Option");
+		m_host.Execute("wait 1.2");
+		foreach (string strButton in new string[] { "0.BGM", "1.Effect", "2.Guide", "3.Camera", "4.Control" })
+		{
+			m_host.Execute("tap " + strButton);
+		}
+		Assert.False(csSound.m_isBGM_On);
+		Assert.False(csSound.m_BGM.GetComponent<AudioSource>().isPlaying);
+		Assert.False(csSound.m_isSound_On);
+		Assert.Equal(Define.V2_CAMERAMODE2.y, TestData.Game().m_clsCameraControl.m_fCamDistance);
+
+		m_host.Boot();
+		Assert.Equal(0, CXMLManager.GetOptionData(Define.OPTION_BGM));
+		Assert.Equal(0, CXMLManager.GetOptionData(Define.OPTION_EFFECT));
+		Assert.Equal(0, CXMLManager.GetOptionData(Define.OPTION_GUIDE));
+		Assert.Equal(2, CXMLManager.GetOptionData(Define.OPTION_CAMERA_MODE));
+		Assert.Equal(1, CXMLManager.GetOptionData(Define.OPTION_CONTROL));
+	}
+}
