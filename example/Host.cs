@@ -53,6 +53,18 @@ public class Host
 		{
 			return;
 		}
+		try
+		{
+			Command(strArgs, strLine);
+		}
+		catch (ArgumentException e)
+		{
+			m_out.WriteLine(e.Message);
+		}
+	}
+
+	private void Command(string[] strArgs, string strLine)
+	{
 		switch (strArgs[0])
 		{
 			case "wait":
