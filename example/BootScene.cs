@@ -36,17 +36,7 @@ static class BootScene
 		csLoading.m_ubLoadingImage.m_isNoUse = true;
 		csLoading.m_ubLoadingImage.m_Textures.nouse = csLoading.m_texLoding[0];
 
-		GameObject objInput = new GameObject("InputManager");
-		CInputManager csInput = objInput.AddComponent<CInputManager>();
-		csInput.m_objFpsText = Child(objInput, "FpsText");
-		csInput.m_objFpsText.AddComponent<GUIText>();
-		csInput.m_objGyroText = Child(objInput, "GyroText");
-		csInput.m_objGyroText.AddComponent<GUIText>();
-		csInput.m_objSlopeText = Child(objInput, "SlopeText");
-		csInput.m_objSlopeText.AddComponent<GUIText>();
-		csInput.m_texTotalNation = new Texture2D("Flag", 300, 300);
-		csInput.m_texDevice = new Texture[] { new Texture2D("DeviceAndroid", 32, 32), new Texture2D("DeviceApple", 32, 32) };
-		csLoading.m_InputManager = objInput;
+		csLoading.m_InputManager = BuildInputManager();
 
 		GameObject objSound = new GameObject("SoundManager");
 		CSoundManager csSound = objSound.AddComponent<CSoundManager>();
@@ -86,6 +76,22 @@ static class BootScene
 		csLoading.m_objGPGService = new GameObject("GPGService");
 		csLoading.m_objGPGMultiPlayer = new GameObject("GPGMultiPlayer");
 		csLoading.m_objGPGMultiPlayer.AddComponent<GPGMultiplayerManager>();
+	}
+
+	// InputManager with its texts, the flag atlas and the device images (also in TestScene).
+	public static GameObject BuildInputManager()
+	{
+		GameObject objInput = new GameObject("InputManager");
+		CInputManager csInput = objInput.AddComponent<CInputManager>();
+		csInput.m_objFpsText = Child(objInput, "FpsText");
+		csInput.m_objFpsText.AddComponent<GUIText>();
+		csInput.m_objGyroText = Child(objInput, "GyroText");
+		csInput.m_objGyroText.AddComponent<GUIText>();
+		csInput.m_objSlopeText = Child(objInput, "SlopeText");
+		csInput.m_objSlopeText.AddComponent<GUIText>();
+		csInput.m_texTotalNation = new Texture2D("Flag", 300, 300);
+		csInput.m_texDevice = new Texture[] { new Texture2D("DeviceAndroid", 32, 32), new Texture2D("DeviceApple", 32, 32) };
+		return objInput;
 	}
 
 	private static GameObject Child(GameObject objParent, string strName)

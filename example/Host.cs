@@ -26,13 +26,14 @@ public class Host
 
 	public bool IsQuit { get { return m_isQuit; } }
 
-	/// <summary>Registers the scenes and loads the boot scene.</summary>
-	public void Boot()
+	/// <summary>Registers the scenes and loads the first: the boot scene unless another is named.</summary>
+	public void Boot(string strScene = BootScene.NAME)
 	{
 		Engine.Reset();
 		Engine.RegisterScene(BootScene.NAME, BootScene.Build);
 		Engine.RegisterScene("2_GameScene", GameScene.Build);
-		Engine.LoadScene(BootScene.NAME);
+		Engine.RegisterScene(TestScene.NAME, TestScene.Build);
+		Engine.LoadScene(strScene);
 	}
 
 	/// <summary>Runs the commands one a line until the input ends or the game quits.</summary>
