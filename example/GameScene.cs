@@ -1,7 +1,7 @@
 // The scene "2_GameScene", built with the engine stand-in's API: the field, the character with its
 // touch colliders, the ball, the opponent, the cameras, "Main" (GameManager), the managers and
-// "UIMain" with every panel. Art is placeholders named by role. The boot scene's kept objects
-// (InputManager, SoundManager, NetManager, MsgRouter, ConnectManager, SpriteCamera,
+// "UIMain" with every panel and a touch pad. Art is placeholders named by role. The boot scene's
+// kept objects (InputManager, SoundManager, NetManager, MsgRouter, ConnectManager, SpriteCamera,
 // LoadingManager) are not made here.
 using UnityEngine;
 
@@ -543,6 +543,41 @@ static class GameScene
 		csUIMain.m_texNumber = CreateTextures("Number", 11);
 		csUIMain.m_texMissionIcon = CreateTextures("MissionIcon", 9);
 		csUIMain.m_texGameTip = CreateTextures("GameTip", 7);
+
+		BuildTouchPad(csUIMain);
+	}
+
+	// TouchPad: a joystick and a move pad in the left margin, clear of the game's buttons; their
+	// elements reach JoyStickControl and CControllerUI by message.
+	private static void BuildTouchPad(UIMain csUIMain)
+	{
+		GameObject objTouchPad = CreatePanel(csUIMain.transform, "TouchPad", true);
+		// Letting go of the stick sends JoyStickTouchEnd: it glides back to its base.
+		JoyStickControl csJoyStick = objTouchPad.AddComponent<JoyStickControl>();
+		CUIBase uiStick = CreateUI(objTouchPad.transform, "JoyStick", "JoyStick", 40f, 120f, 50f, 50f, 1f);
+		uiStick.m_szMessageTarget = objTouchPad;
+		uiStick.m_szMessage = uiStick.m_szMessageCancle = "JoyStickTouchEnd";
+		csJoyStick.m_ubJoystick = uiStick;
+		csJoyStick.m_objJoystick = uiStick.gameObject;
+		csJoyStick.m_clsUIControl = csUIMain;
+
+		// The move pad: CControllerUI takes its child elements as the move button and the targets.
+		// Holding the move button makes AttackBtn and ResetBtn inactive until it is let go; they
+		// are images, since a button's own Update makes it active again each frame.
+		GameObject objMovePad = CreateObject("MovePad", objTouchPad.transform, Vector3.zero);
+		objMovePad.AddComponent<CControllerUI>();
+		// A held move button is put 50 px above the finger that UIProcess last gave, at (0, 750)
+		// when none was given, so it stands there to stay under the finger that holds it.
+		CUIBase uiMove = CreateUI(objMovePad.transform, "MoveBtn", "MoveBtn", 0f, 750f, 20f, 60f, 1f);
+		uiMove.m_szMessageTarget = objMovePad;
+		uiMove.m_szMessageClicked = "ControllerMoveTouch";
+		uiMove.m_szMessage = uiMove.m_szMessageCancle = "ControllerMoveTouchEnd";
+		// A tapped ball is the target, shown half as big again; CControllerUI sizes targets 49 x 50.
+		CUIBase uiTarget = CreateUI(objMovePad.transform, "TargetBall", "TargetBall", 40f, 210f, 49f, 50f, 1f);
+		uiTarget.m_szMessageTarget = objMovePad;
+		uiTarget.m_szMessage = "ControllerTargetBall";
+		CreateImage(objTouchPad.transform, "AttackBtn", "AttackBtn", 20f, 610f, 36f, 30f);
+		CreateImage(objTouchPad.transform, "ResetBtn", "ResetBtn", 20f, 650f, 36f, 30f);
 	}
 
 	private static GameObject CreatePanel(Transform trsUIMain, string strName, bool isActive)
