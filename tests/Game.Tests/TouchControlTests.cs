@@ -10,14 +10,7 @@ public class TouchControlTests
 {
 	private readonly Host m_host = new Host(false, TextWriter.Null);
 
-	private void BootToMenu()
-	{
-		TestData.Use();
-		CXMLManager.Init();
-		CXMLManager.SetOptionData(10, 1);
-		m_host.Boot();
-		m_host.Execute("wait 8");
-	}
+	private void BootToMenu() { TestData.BootToMenu(m_host); }
 
 	private static CUIBase UI(string strName) { return GameObject.Find(strName).GetComponent<CUIBase>(); }
 
