@@ -150,6 +150,8 @@ public class TutorialManager : MonoBehaviour
 
     public void TutorialEnd()
     {
+        // An exit between two parts must not let the next part start after it.
+        CancelInvoke("ContinueLoad");
         m_nZoneStep = 0;
         m_nHelpIndex = 0;
         m_alTutorialData.Clear();

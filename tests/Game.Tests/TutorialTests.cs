@@ -1,0 +1,29 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class TutorialTests
+{
+	[Fact]
+	public void TheFirstRunReachesTheTipGoesOnAndEndsAtTheMenuDone()
+	{
+		Host host = new Host(false, TextWriter.Null);
+		TestData.Use();
+		File.Delete(TestData.Path + "/_BallData.dat");
+		host.Boot();
+		host.Execute("wait 9.5");
+		Assert.Equal(GAME_STATE.TUTORIAL, TestData.Game().m_eGameState);
+		Assert.Equal("GameTip0", GameObject.Find("GameTip").GetComponent<GUITexture>().texture.name);
+		Assert.Equal(Define.STRING_CONTINUE, GameObject.Find("TutorialNotice").GetComponent<SpriteText>().Text);
+		// Paused at the tip: the recording does not go on by itself.
+		host.Execute("wait 2");
+		Assert.Equal(GAME_STATE.TUTORIAL, TestData.Game().m_eGameState);
+
+		host.Execute("tap GameTip");
+		host.Execute("wait 0.5");
+		Assert.Equal(GAME_STATE.MENU, TestData.Game().m_eGameState);
+		CXMLManager.m_clsOptionData = new COptionData();
+		CXMLManager.LoadXMLData(TestData.Path + "/_BallData.dat");
+		Assert.Equal(1, CXMLManager.GetOptionData(10));
+	}
+}
