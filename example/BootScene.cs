@@ -83,6 +83,7 @@ static class BootScene
 		csLoading.m_objAdmob = new GameObject("AdMob");
 		csLoading.m_objInAppBilling = new GameObject("InAppBilling");
 		csLoading.m_objInAppBilling.AddComponent<GoogleIABManager>();
+		csLoading.m_objInAppBilling.AddComponent<InAppBillingListener>();
 		csLoading.m_objGPGService = new GameObject("GPGService");
 		csLoading.m_objGPGMultiPlayer = new GameObject("GPGMultiPlayer");
 		csLoading.m_objGPGMultiPlayer.AddComponent<GPGMultiplayerManager>();

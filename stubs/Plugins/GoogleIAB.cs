@@ -8,6 +8,7 @@ using UnityEngine;
 
 public class GooglePurchase
 {
+	public string packageName;
 	public string productId;
 	public string orderId;
 	public string purchaseState;
@@ -52,6 +53,8 @@ public class GoogleIABManager : MonoBehaviour
 	public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
 	public static event Action<GooglePurchase> purchaseSucceededEvent;
 	public static event Action<string> purchaseFailedEvent;
+	// No one here cancels a purchase, so this is never raised.
+	public static event Action<string> purchaseCancelledEvent;
 
 	private static readonly List<Action> s_pending = new List<Action>();
 
