@@ -58,9 +58,18 @@ namespace UnityEngine
 		/// <summary>Host only: loads a scene at once (the first scene of the program).</summary>
 		public static void LoadScene(string strName) { DoLoad(strName); }
 
-		/// <summary>Host only: forgets every object, timer and routine and sets time to 0.</summary>
+		/// <summary>Host only: disables every behaviour (OnDisable, as when the program ends), then
+		/// forgets every object, timer and routine and sets time to 0. The objects are not marked
+		/// destroyed, as the game's statics may still hold them.</summary>
 		public static void Reset()
 		{
+			foreach (MonoBehaviour mb in Behaviours(true))
+			{
+				if (mb.m_isAwoken)
+				{
+					Call(mb, "OnDisable", null, false);
+				}
+			}
 			s_objects.Clear();
 			s_routines.Clear();
 			s_invokes.Clear();
