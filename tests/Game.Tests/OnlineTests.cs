@@ -161,11 +161,6 @@ public class OnlineTests
 	[Fact]
 	public void AMatchAgainstTheEchoedMirrorEndsInADrawStartsAgainAndLeaves()
 	{
-		// Every boot in this process subscribed the match handlers once more; none are left now.
-		for (int i = 0; i < 100; ++i)
-		{
-			MatchManager.OnDisable();
-		}
 		TestData.BootToMenu(m_host);
 		m_host.Execute("tap 1.Online");
 		m_host.Execute("wait 1.2");
