@@ -17,7 +17,7 @@ public class OnlineTests
 
 	private static string Text(string strName) { return GameObject.Find(strName).GetComponent<SpriteText>().Text; }
 	private static CUIBase Button(string strName) { return GameObject.Find(strName).GetComponent<CUIBase>(); }
-	private static UIMain Main() { return GameObject.Find("UIMain").GetComponent<UIMain>(); }
+	private static UIMain UIMainOfScene() { return GameObject.Find("UIMain").GetComponent<UIMain>(); }
 
 	// Runs frames until the ball falls through the kick window, then kicks.
 	private void Kick()
@@ -166,7 +166,7 @@ public class OnlineTests
 		m_host.Execute("wait 1.2");
 		m_host.Execute("tap 1.Match");
 		m_host.Execute("wait 1");
-		Assert.Equal(MATCH_STATE.PLAY, Main().m_eMatchState);
+		Assert.Equal(MATCH_STATE.PLAY, UIMainOfScene().m_eMatchState);
 		Assert.Equal(GAME_STATE.PLAY, TestData.Game().m_eGameState);
 		Assert.True(TestData.Game().m_objOtherPlay.activeSelf);
 		Assert.Equal(CXMLManager.GetRegID(), GameObject.Find("OtherName").GetComponent<GUIText>().text);
@@ -175,19 +175,19 @@ public class OnlineTests
 		Kick();
 		Assert.Equal("1", Text("PointText"));
 		Assert.Equal("1", Text("OtherPoint"));
-		WaitGameOver(() => Main().m_eMatchState == MATCH_STATE.PLAY);
-		Assert.Equal(MATCH_STATE.RESULT, Main().m_eMatchState);
+		WaitGameOver(() => UIMainOfScene().m_eMatchState == MATCH_STATE.PLAY);
+		Assert.Equal(MATCH_STATE.RESULT, UIMainOfScene().m_eMatchState);
 		Assert.Equal(Define.STRING_YOUDRAW, Text("MatchResultText"));
 
 		m_host.Execute("tap 0.MatchAgain");
 		m_host.Execute("wait 1");
-		Assert.Equal(MATCH_STATE.PLAY, Main().m_eMatchState);
+		Assert.Equal(MATCH_STATE.PLAY, UIMainOfScene().m_eMatchState);
 		Assert.Equal("0", Text("OtherPoint"));
-		WaitGameOver(() => Main().m_eMatchState == MATCH_STATE.PLAY);
+		WaitGameOver(() => UIMainOfScene().m_eMatchState == MATCH_STATE.PLAY);
 
 		m_host.Execute("tap 1.MatchLeave");
 		m_host.Execute("wait 1.2");
-		Assert.Equal(MATCH_STATE.NONE, Main().m_eMatchState);
+		Assert.Equal(MATCH_STATE.NONE, UIMainOfScene().m_eMatchState);
 		Assert.Equal(GAME_STATE.ONLINE, TestData.Game().m_eGameState);
 		Assert.NotNull(GameObject.Find("1.Match"));
 	}
