@@ -211,7 +211,6 @@ public class NetManager : MonoBehaviour
 					
 					m_socket.ReceiveTimeout		= 5000;
 					m_socket.SendTimeout		= 5000;
-					WaitForData();
 				}
 				else
 				{	// 닫아준다.
@@ -235,6 +234,16 @@ public class NetManager : MonoBehaviour
 		csMessage.Message					= "ResultConnecting";
 		csMessage.Data.Add(bConnectResult);
 		CMsgRouter.MessageEnqueue(csMessage);
+		// Receiving starts only once the result is queued: when this callback runs late, the
+		// server's welcome must still reach ConnectManager after the result it waits for.
+		if (bConnectResult) {
+			try {
+				WaitForData();
+			}
+			catch (ObjectDisposedException) {
+				// Disconnect closed the socket meanwhile.
+			}
+		}
 	}
 	
 	////////////////////////////////////////////////////////////////////////////////////////////////////
@@ -301,6 +310,15 @@ public class NetManager : MonoBehaviour
 		{
 			SocketPacket	theSockId	= (SocketPacket)asyn.AsyncState;
 			int				iRx			= theSockId.thisSocket.EndReceive(asyn);
+			// A read of 0 bytes means the link is closed, by the server or by Disconnect: waiting
+			// again would read 0 bytes forever. As after a failed send, the link is marked down and
+			// the next Connect closes the socket.
+			if (iRx <= 0) {
+				LogWarning("OnDataReceived : the link is closed");
+				m_isConnect	= false;
+				m_isLogIn	= false;
+				return;
+			}
 			m_dwRead					+= (uint)iRx;
 			
 			ReceiveProcess();
@@ -388,6 +406,7 @@ public class NetManager : MonoBehaviour
 		m_isLogIn		= false;
 		// Tries the current server and then moves the index on, so a retry uses the next server
 		// and wraps to 0.
+		Log("Connect " + m_szIPAddress[m_bConnectSeq] + ":" + m_nPort[m_bConnectSeq]);
 		Connect(m_szIPAddress[m_bConnectSeq], m_nPort[m_bConnectSeq]);
 		m_bConnectSeq++;
 		if (m_bConnectSeq >= Define.MAX_SERVER_NUM) {
