@@ -12,16 +12,6 @@ public class PlayTests
 	private static string Text(string strName) { return GameObject.Find(strName).GetComponent<SpriteText>().Text; }
 	private static CUIBase Step(int nStep) { return GameObject.Find("UIMain").GetComponent<UIMain>().m_oaStep[nStep]; }
 
-	// Runs frames until the ball falls through the given height.
-	private void WaitBallFalling(float fHeight)
-	{
-		Transform trsBall = TestData.Game().m_trsBall;
-		for (int i = 0; i < 500 && !(trsBall.rigidbody.velocity.y < -20f && trsBall.position.y < fHeight); ++i)
-		{
-			m_host.Frames(1);
-		}
-	}
-
 	// Drops the ball into the window of a touch in front of the character and presses its key:
 	// A kick (distance 33), S knee (18), D heading (above the head).
 	private void Touch(string strKey)
@@ -52,7 +42,7 @@ public class PlayTests
 		CXMLManager.ClearScore();
 		string[] strBefore = Directory.Exists(TestData.Path + "/Resources") ? Directory.GetFiles(TestData.Path + "/Resources") : new string[0];
 		m_host.Execute("tap 0.Start");
-		WaitBallFalling(45f);
+		TestData.WaitBallFalling(m_host, 45f);
 		m_host.Execute("key A");
 		m_host.Execute("wait 0.5");
 		Assert.Equal("1", Text("PointText"));

@@ -22,6 +22,16 @@ static class TestData
 
 	public static GameManager Game() { return GameObject.Find("Main").GetComponent<GameManager>(); }
 
+	/// <summary>Runs frames until the ball falls through the given height.</summary>
+	public static void WaitBallFalling(Host host, float fHeight)
+	{
+		Transform trsBall = Game().m_trsBall;
+		for (int i = 0; i < 500 && !(trsBall.rigidbody.velocity.y < -20f && trsBall.position.y < fHeight); ++i)
+		{
+			host.Frames(1);
+		}
+	}
+
 	/// <summary>Points the game at the test data folder before anything reads it.</summary>
 	public static void Use() { string strPath = Path; }
 
