@@ -198,7 +198,12 @@ public class NetManager : MonoBehaviour
 		bool	bConnectResult	= false;
 		// Runs on a socket worker thread. The result reaches ConnectManager through the message
 		// queue, never by a direct call.
-		m_socket				= (Socket)ar.AsyncState;
+		// A late result of an earlier attempt, whose socket a newer Connect has replaced, is not
+		// reported: it would fail the newer connection.
+		if (ar.AsyncState != m_socket) {
+			((Socket)ar.AsyncState).Close();
+			return;
+		}
 		if (null != m_socket) {
 			try
 			{
