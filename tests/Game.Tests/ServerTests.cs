@@ -22,6 +22,7 @@ public class ServerTests : IDisposable
 
 	public ServerTests()
 	{
+		TestData.DropMessages();
 		Console.SetOut(m_log);
 	}
 
@@ -263,12 +264,10 @@ public class ReceiveTests : IDisposable
 		NetManager.m_szIdentity = string.Empty;
 	}
 
-	// The handlers leave messages for the router; with no scene standing, a router drops them.
+	// The handlers leave messages for the router.
 	public void Dispose()
 	{
-		Engine.Reset();
-		new GameObject("MsgRouter").AddComponent<CMsgRouter>();
-		Engine.Step();
+		TestData.DropMessages();
 	}
 
 	private static byte[] Bytes(PacketMsg msg)
@@ -307,9 +306,11 @@ public class ReceiveTests : IDisposable
 	{
 		PacketMsg msg = new PacketMsg();
 		msg.SetID(CMID.CS_FJ_NETCHECK_ACK);
-		byte[] baRead = new byte[22];
-		Buffer.BlockCopy(Welcome(), 0, baRead, 0, 12);
-		Buffer.BlockCopy(Bytes(msg), 0, baRead, 12, 10);
+		byte[] baWelcome = Welcome();
+		byte[] baCheck = Bytes(msg);
+		byte[] baRead = new byte[baWelcome.Length + baCheck.Length];
+		baWelcome.CopyTo(baRead, 0);
+		baCheck.CopyTo(baRead, baWelcome.Length);
 		NetManager.m_fNetRecvTime = 50f;
 		NetProbe.Read(baRead, 0, baRead.Length);
 		Assert.Equal(0x35, NetManager.m_bFirstKey);

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +22,19 @@ static class TestData
 	}
 
 	public static GameManager Game() { return GameObject.Find("Main").GetComponent<GameManager>(); }
+
+	/// <summary>
+	/// Drops the messages that an earlier test's network callbacks left in CMsgRouter's queue: the
+	/// queue is static, and a new process would start with it empty. A router with no scene
+	/// standing drops them.
+	/// </summary>
+	public static void DropMessages()
+	{
+		Thread.Sleep(100);
+		Engine.Reset();
+		new GameObject("MsgRouter").AddComponent<CMsgRouter>();
+		Engine.Step();
+	}
 
 	/// <summary>Runs frames until the ball falls through the given height.</summary>
 	public static void WaitBallFalling(Host host, float fHeight)
