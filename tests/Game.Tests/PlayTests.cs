@@ -14,10 +14,11 @@ public class PlayTests
 
 	// Drops the ball into the window of a touch in front of the character and presses its key:
 	// A kick (distance 33), S knee (18), D heading (above the head).
-	private void Touch(string strKey)
+	private void Touch(string strKey) { Touch(strKey, strKey == "A" ? 33f : (strKey == "S" ? 18f : 0f)); }
+
+	private void Touch(string strKey, float fLen)
 	{
 		GameManager csGame = TestData.Game();
-		float fLen = strKey == "A" ? 33f : (strKey == "S" ? 18f : 0f);
 		float fHeight = strKey == "A" ? 40f : (strKey == "S" ? 58f : 113f);
 		Vector3 v3Front = csGame.m_trsMainChar.forward;
 		v3Front.y = 0f;
@@ -80,6 +81,24 @@ public class PlayTests
 		string[] strFiles = Directory.GetFiles(TestData.Path + "/Resources", "_Play_*.xml");
 		Assert.Single(strFiles);
 		Assert.Contains("<Data_", File.ReadAllText(strFiles[0]));
+	}
+
+	[Fact]
+	public void AGoodKickSendsTheBallUpAgainAndBackToTheBestDistance()
+	{
+		StartGame();
+		GameManager csGame = TestData.Game();
+		Touch("A", 28.5f);
+		float fTop = 0f;
+		for (int i = 0; i < 300 && !(csGame.m_trsBall.rigidbody.velocity.y < 0f && csGame.m_trsBall.position.y < 30f); ++i)
+		{
+			m_host.Frames(1);
+			fTop = Mathf.Max(fTop, csGame.m_trsBall.position.y);
+		}
+		Vector3 v3Gap = csGame.m_trsBall.position - csGame.m_trsMainChar.position;
+		v3Gap.y = 0f;
+		Assert.True(fTop > 80f, "the ball rose to " + fTop);
+		Assert.InRange(v3Gap.magnitude, Define.KICK_BESTDISTANCE - Define.JUDGE_GOODLEN, Define.KICK_BESTDISTANCE + Define.JUDGE_GOODLEN);
 	}
 
 	[Fact]
