@@ -71,6 +71,12 @@ public class OnlineTests
 			CXMLManager.m_isBillingEnable = false;
 			CXMLManager.m_isInAppInit = false;
 			TestData.BootToMenu(m_host);
+			// The paid info goes to the server only once logged in; its answers take real time.
+			for (int i = 0; i < 2000 && !(NetManager._IsNetworkOK() && LoadingManager.GetConnectManager().m_nConnectStep == 0); ++i)
+			{
+				Thread.Sleep(1);
+				m_host.Frames(1);
+			}
 			Assert.True(CXMLManager.m_isBillingEnable);
 			Assert.True(CXMLManager.m_isInAppInit);
 			CXMLManager.SetOptionData(Define.OPTION_BALL_INFO_LOCK, 1);
