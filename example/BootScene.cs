@@ -63,7 +63,6 @@ static class BootScene
 		csLoading.m_objSpriteCam = new GameObject("SpriteCamera");
 		SpriteCamera csSpriteCam = csLoading.m_objSpriteCam.AddComponent<SpriteCamera>();
 		csSpriteCam.m_camParent = csLoading.m_objSpriteCam.AddComponent<Camera>();
-		csSpriteCam.m_camParent.orthographic = true;
 		csSpriteCam.m_trsPosition = csLoading.m_objSpriteCam.transform;
 
 		csLoading.m_objConnectManager = new GameObject("ConnectManager");

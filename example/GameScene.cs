@@ -304,8 +304,7 @@ static class GameScene
 		GameObject objMainCam = CreateObject("Main Camera", null, new Vector3(0f, 125f, 300f));
 		objMainCam.tag = "MainCamera";
 		objMainCam.transform.rotation = Quaternion.Euler(10f, 180f, 0f);
-		Camera camMain = objMainCam.AddComponent<Camera>();
-		camMain.depth = 0f;
+		objMainCam.AddComponent<Camera>();
 		CameraControl csCameraControl = objMainCam.AddComponent<CameraControl>();
 		csCameraControl.m_csGameManager = csGameManager;
 		csCameraControl.m_fCamDistance = 300f;
@@ -318,8 +317,7 @@ static class GameScene
 		csGameManager.m_clsCameraControl = csCameraControl;
 
 		GameObject objFollowCam = CreateObject("FollowCamera", null, new Vector3(0f, 150f, -250f));
-		Camera camFollow = objFollowCam.AddComponent<Camera>();
-		camFollow.depth = -1f;
+		objFollowCam.AddComponent<Camera>();
 		CCameraController csCamController = objFollowCam.AddComponent<CCameraController>();
 		csCamController.m_eCameraState = eCAMERA_STATE.PLAY;
 		csCamController.m_objChar = csGameManager.m_trsMainChar.gameObject;

@@ -132,7 +132,7 @@ public class Host
 	// Touches the point for the frames given, then lifts for one frame.
 	private void Touch(Vector2 v2Pos, int nFrames)
 	{
-		UnityEngine.Touch touch = new UnityEngine.Touch { position = v2Pos, phase = TouchPhase.Began, tapCount = 1 };
+		UnityEngine.Touch touch = new UnityEngine.Touch { position = v2Pos, phase = TouchPhase.Began };
 		for (int i = 0; i < nFrames; ++i)
 		{
 			Input.SetTouches(touch);

@@ -32,7 +32,6 @@ namespace UnityEngine
 	{
 		private readonly List<AnimationState> m_states = new List<AnimationState>();
 		public WrapMode wrapMode = WrapMode.Once;
-		public bool playAutomatically = true;
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
@@ -89,16 +88,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void Stop(string name)
-		{
-			AnimationState state = this[name];
-			if (state != null)
-			{
-				state.enabled = false;
-				state.time = 0f;
-			}
-		}
-
 		internal void Advance(float dt)
 		{
 			foreach (AnimationState s in m_states)
@@ -135,9 +124,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		private bool m_isPlaying;
 		private float m_fTime;
 
@@ -164,7 +151,7 @@ namespace UnityEngine
 			{
 				return;
 			}
-			m_fTime += dt * pitch;
+			m_fTime += dt;
 			if (m_fTime >= clip.length)
 			{
 				if (loop && clip.length > 0f)

@@ -110,7 +110,6 @@ namespace UnityEngine
 		}
 
 		public static int graphicsDeviceID { get { return 0; } }
-		public static string deviceModel { get { return "Host"; } }
 	}
 
 	public class TextAsset : Object

@@ -660,8 +660,6 @@ namespace UnityEngine
 		public static int frameCount { get; private set; }
 		public static float fixedDeltaTime { get { return 0.02f; } set { } }
 		public static float deltaTime { get { return fixedDeltaTime; } }
-		public static float timeScale = 1f;
-		public static float realtimeSinceStartup { get { return time; } }
 
 		internal static void Advance()
 		{

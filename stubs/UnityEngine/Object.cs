@@ -41,22 +41,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { Engine.DestroyLater(obj, t); }
 		public static void DontDestroyOnLoad(Object target) { Engine.KeepOnLoad(target); }
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			foreach (GameObject obj in Engine.Objects())
-			{
-				if (obj.activeInHierarchy)
-				{
-					T c = obj.GetComponent<T>();
-					if (c != null)
-					{
-						return c;
-					}
-				}
-			}
-			return null;
-		}
 	}
 
 	public enum SendMessageOptions
@@ -181,21 +165,11 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class
 		{
 			List<T> list = new List<T>();
-			CollectInChildren(transform, includeInactive, list);
+			foreach (GameObject obj in Engine.ActiveSubtree(this, !includeInactive))
+			{
+				list.AddRange(obj.GetComponents<T>());
+			}
 			return list.ToArray();
-		}
-
-		private static void CollectInChildren<T>(Transform t, bool includeInactive, List<T> list) where T : class
-		{
-			if (!includeInactive && !t.gameObject.activeInHierarchy)
-			{
-				return;
-			}
-			list.AddRange(t.gameObject.GetComponents<T>());
-			foreach (Transform child in t.m_children)
-			{
-				CollectInChildren(child, includeInactive, list);
-			}
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
@@ -288,8 +262,6 @@ namespace UnityEngine
 	{
 		internal readonly List<Engine.Routine> m_routines = new List<Engine.Routine>();
 
-		public bool useGUILayout = true;
-
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
 		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
@@ -329,8 +301,6 @@ namespace UnityEngine
 				r.m_isDone = true;
 			}
 		}
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -360,8 +330,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount { get { return m_children.Count; } }
-		public Transform GetChild(int index) { return m_children[index]; }
 		public IEnumerator GetEnumerator() { return new List<Transform>(m_children).GetEnumerator(); }
 
 		public Transform Find(string name)
@@ -402,11 +370,6 @@ namespace UnityEngine
 			get { return rotation.eulerAngles; }
 			set { rotation = Quaternion.Euler(value); }
 		}
-		public Vector3 localEulerAngles
-		{
-			get { return m_qLocalRotation.eulerAngles; }
-			set { m_qLocalRotation = Quaternion.Euler(value); }
-		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
@@ -426,9 +389,6 @@ namespace UnityEngine
 		}
 
 		private static float Div(float a, float b) { return Math.Abs(b) < 1E-10f ? 0f : a / b; }
-
-		public void Translate(Vector3 translation) { position = position + rotation * translation; }
-		public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles); }
 
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)

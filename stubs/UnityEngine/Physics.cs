@@ -18,8 +18,6 @@ namespace UnityEngine
 	public class PhysicMaterial : Object
 	{
 		public float bounciness;
-		public float dynamicFriction = 0.6f;
-		public float staticFriction = 0.6f;
 
 		public PhysicMaterial() { }
 		public PhysicMaterial(string name) { this.name = name; }
@@ -63,7 +61,6 @@ namespace UnityEngine
 		}
 
 		public void WakeUp() { m_isSleeping = false; }
-		public bool IsSleeping() { return m_isSleeping; }
 
 		internal void Integrate(float dt)
 		{

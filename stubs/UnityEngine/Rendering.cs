@@ -48,10 +48,8 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		public Texture mainTexture;
 
 		public Material(string name) { this.name = name; }
-		public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; }
 	}
 
 	public class Mesh : Object
@@ -111,10 +109,6 @@ namespace UnityEngine
 	{
 		public float orthographicSize = 5f;
 		public float farClipPlane = 1000f;
-		public float nearClipPlane = 0.3f;
-		public float fieldOfView = 60f;
-		public bool orthographic;
-		public float depth;
 	}
 
 	public class GUIElement : Behaviour
@@ -140,7 +134,6 @@ namespace UnityEngine
 	{
 		public Texture texture;
 		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-		public Rect pixelInset;
 	}
 
 	public class GUIText : GUIElement
