@@ -65,7 +65,7 @@ public static class GPGMultiplayer
 	}
 }
 
-public class GPGMultiplayerManager : MonoBehaviour
+public class GPGMultiplayerManager : PluginAnswers<GPGMultiplayerManager>
 {
 	public static event Action<GPGRoom, GPGRoomUpdateStatus> onJoinedRoomEvent;
 	public static event Action<GPGRoom, GPGRoomUpdateStatus> onRoomCreatedEvent;
@@ -73,10 +73,6 @@ public class GPGMultiplayerManager : MonoBehaviour
 	public static event Action<string, byte[]> onRealTimeMessageReceivedEvent;
 	public static event Action onDisconnectedFromRoomEvent;
 	public static event Action onLeftRoomEvent;
-
-	private static readonly List<Action> s_pending = new List<Action>();
-
-	internal static void Post(Action answer) { s_pending.Add(answer); }
 
 	internal static void RaiseRoomCreated(GPGRoom room)
 	{
@@ -107,17 +103,6 @@ public class GPGMultiplayerManager : MonoBehaviour
 		if (onLeftRoomEvent != null)
 		{
 			onLeftRoomEvent();
-		}
-	}
-
-	// The events posted before this frame are raised now.
-	void Update()
-	{
-		Action[] answers = s_pending.ToArray();
-		s_pending.Clear();
-		foreach (Action answer in answers)
-		{
-			answer();
 		}
 	}
 }

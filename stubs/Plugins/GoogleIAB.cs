@@ -47,7 +47,7 @@ public static class GoogleIAB
 	}
 }
 
-public class GoogleIABManager : MonoBehaviour
+public class GoogleIABManager : PluginAnswers<GoogleIABManager>
 {
 	public static event Action billingSupportedEvent;
 	public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
@@ -55,10 +55,6 @@ public class GoogleIABManager : MonoBehaviour
 	public static event Action<string> purchaseFailedEvent;
 	// No one here cancels a purchase, so this is never raised.
 	public static event Action<string> purchaseCancelledEvent;
-
-	private static readonly List<Action> s_pending = new List<Action>();
-
-	internal static void Post(Action answer) { s_pending.Add(answer); }
 
 	internal static void AnswerSupported()
 	{
@@ -91,17 +87,6 @@ public class GoogleIABManager : MonoBehaviour
 		else if (!isPaid && purchaseFailedEvent != null)
 		{
 			purchaseFailedEvent("Purchase was not paid");
-		}
-	}
-
-	// The answers posted before this frame are raised now.
-	void Update()
-	{
-		Action[] answers = s_pending.ToArray();
-		s_pending.Clear();
-		foreach (Action answer in answers)
-		{
-			answer();
 		}
 	}
 }
