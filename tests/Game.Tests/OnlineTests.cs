@@ -19,27 +19,6 @@ public class OnlineTests
 	private static CUIBase Button(string strName) { return GameObject.Find(strName).GetComponent<CUIBase>(); }
 	private static UIMain UIMainOfScene() { return GameObject.Find("UIMain").GetComponent<UIMain>(); }
 
-	// Runs frames until the ball falls through the kick window, then kicks.
-	private void Kick()
-	{
-		Transform trsBall = TestData.Game().m_trsBall;
-		for (int i = 0; i < 500 && !(trsBall.rigidbody.velocity.y < -20f && trsBall.position.y < 45f); ++i)
-		{
-			m_host.Frames(1);
-		}
-		m_host.Execute("key A");
-		m_host.Execute("wait 0.5");
-	}
-
-	// Lets the ground take the hearts until the state leaves PLAY.
-	private void WaitGameOver(Func<bool> isPlaying)
-	{
-		for (int i = 0; i < 60 && isPlaying(); ++i)
-		{
-			m_host.Execute("wait 1");
-		}
-	}
-
 	// Runs frames until the console (the server stand-in's log) has the line.
 	private void WaitLog(StringWriter log, string strLine)
 	{
@@ -72,11 +51,7 @@ public class OnlineTests
 			CXMLManager.m_isInAppInit = false;
 			TestData.BootToMenu(m_host);
 			// The paid info goes to the server only once logged in; its answers take real time.
-			for (int i = 0; i < 2000 && !(NetManager._IsNetworkOK() && LoadingManager.GetConnectManager().m_nConnectStep == 0); ++i)
-			{
-				Thread.Sleep(1);
-				m_host.Frames(1);
-			}
+			Assert.True(TestData.WaitFor(m_host, TestData.IsLoggedIn));
 			Assert.True(CXMLManager.m_isBillingEnable);
 			Assert.True(CXMLManager.m_isInAppInit);
 			CXMLManager.SetOptionData(Define.OPTION_BALL_INFO_LOCK, 1);
@@ -149,8 +124,8 @@ public class OnlineTests
 			GPGAchievementMetadata achievement = PlayGameServices.getAllAchievementMetadata().Find(a => a.achievementId == CXMLManager.m_strAchieve_Level1);
 			int nSteps = achievement != null ? achievement.completedSteps : 0;
 			m_host.Execute("tap 0.Start");
-			Kick();
-			WaitGameOver(() => TestData.Game().m_eGameState == GAME_STATE.PLAY);
+			TestData.Kick(m_host);
+			TestData.WaitGameOver(m_host, () => TestData.Game().m_eGameState == GAME_STATE.PLAY);
 
 			Assert.Equal("1", Text("ResultTotal"));
 			Assert.Contains(PlayGameServices.getAllLeaderboardMetadata(), l => l.leaderboardId == CXMLManager.m_strLeaderBoardID && l.score >= 1);
@@ -178,10 +153,10 @@ public class OnlineTests
 		Assert.Equal(CXMLManager.GetRegID(), GameObject.Find("OtherName").GetComponent<GUIText>().text);
 		Assert.Equal("5", Text("OtherHeart"));
 
-		Kick();
+		TestData.Kick(m_host);
 		Assert.Equal("1", Text("PointText"));
 		Assert.Equal("1", Text("OtherPoint"));
-		WaitGameOver(() => UIMainOfScene().m_eMatchState == MATCH_STATE.PLAY);
+		TestData.WaitGameOver(m_host, () => UIMainOfScene().m_eMatchState == MATCH_STATE.PLAY);
 		Assert.Equal(MATCH_STATE.RESULT, UIMainOfScene().m_eMatchState);
 		Assert.Equal(Define.STRING_YOUDRAW, Text("MatchResultText"));
 
@@ -189,7 +164,7 @@ public class OnlineTests
 		m_host.Execute("wait 1");
 		Assert.Equal(MATCH_STATE.PLAY, UIMainOfScene().m_eMatchState);
 		Assert.Equal("0", Text("OtherPoint"));
-		WaitGameOver(() => UIMainOfScene().m_eMatchState == MATCH_STATE.PLAY);
+		TestData.WaitGameOver(m_host, () => UIMainOfScene().m_eMatchState == MATCH_STATE.PLAY);
 
 		m_host.Execute("tap 1.MatchLeave");
 		m_host.Execute("wait 1.2");

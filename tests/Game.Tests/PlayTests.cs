@@ -43,9 +43,7 @@ public class PlayTests
 		CXMLManager.ClearScore();
 		string[] strBefore = Directory.Exists(TestData.Path + "/Resources") ? Directory.GetFiles(TestData.Path + "/Resources") : new string[0];
 		m_host.Execute("tap 0.Start");
-		TestData.WaitBallFalling(m_host, 45f);
-		m_host.Execute("key A");
-		m_host.Execute("wait 0.5");
+		TestData.Kick(m_host);
 		Assert.Equal("1", Text("PointText"));
 
 		bool isMission = false;

@@ -51,24 +51,14 @@ public class ServerTests : IDisposable
 		}
 	}
 
-	// Runs frames until the condition holds, sleeping a little each frame so that the server's
-	// answers arrive; ConnectManager's waits use the wall clock, which these frames outrun.
 	private void WaitFor(Func<bool> isDone)
 	{
-		for (int i = 0; i < 2000 && !isDone(); ++i)
-		{
-			Thread.Sleep(1);
-			m_host.Frames(1);
-		}
+		bool isOk = TestData.WaitFor(m_host, isDone);
 		string strLog = Log();
-		Assert.True(isDone(), strLog.Substring(Math.Max(0, strLog.Length - 6000)));
+		Assert.True(isOk, strLog.Substring(Math.Max(0, strLog.Length - 6000)));
 	}
 
-	// Waits until the game is logged in and ConnectManager has seen it (step 0).
-	private void WaitForLogin()
-	{
-		WaitFor(() => NetManager._IsNetworkOK() && LoadingManager.GetConnectManager().m_nConnectStep == 0);
-	}
+	private void WaitForLogin() { WaitFor(TestData.IsLoggedIn); }
 
 	private static int ServerPort() { return ((IPEndPoint)NetManager.m_socket.RemoteEndPoint).Port; }
 
@@ -212,12 +202,8 @@ public class ServerTests : IDisposable
 
 		// One kick, then the ground takes the hearts: the result is a new best of 1.
 		m_host.Execute("tap 0.Start");
-		TestData.WaitBallFalling(m_host, 45f);
-		m_host.Execute("key A");
-		for (int i = 0; i < 60 && TestData.Game().m_eGameState == GAME_STATE.PLAY; ++i)
-		{
-			m_host.Execute("wait 1");
-		}
+		TestData.Kick(m_host);
+		TestData.WaitGameOver(m_host, () => TestData.Game().m_eGameState == GAME_STATE.PLAY);
 		Assert.Equal(GAME_STATE.RESULT, TestData.Game().m_eGameState);
 		ConnectManager csConnect = LoadingManager.GetConnectManager();
 		WaitFor(() => csConnect.GetRank().Count == 2);

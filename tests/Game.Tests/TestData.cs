@@ -36,15 +36,43 @@ static class TestData
 		Engine.Step();
 	}
 
-	/// <summary>Runs frames until the ball falls through the given height.</summary>
-	public static void WaitBallFalling(Host host, float fHeight)
+	/// <summary>Runs frames until the ball falls through the kick window, then kicks.</summary>
+	public static void Kick(Host host)
 	{
 		Transform trsBall = Game().m_trsBall;
-		for (int i = 0; i < 500 && !(trsBall.rigidbody.velocity.y < -20f && trsBall.position.y < fHeight); ++i)
+		for (int i = 0; i < 500 && !(trsBall.rigidbody.velocity.y < -20f && trsBall.position.y < 45f); ++i)
 		{
 			host.Frames(1);
 		}
+		host.Execute("key A");
+		host.Execute("wait 0.5");
 	}
+
+	/// <summary>Lets the ground take the hearts, a second at a time, while the game is playing.</summary>
+	public static void WaitGameOver(Host host, System.Func<bool> isPlaying)
+	{
+		for (int i = 0; i < 60 && isPlaying(); ++i)
+		{
+			host.Execute("wait 1");
+		}
+	}
+
+	/// <summary>
+	/// Runs frames until the condition holds, sleeping a little each frame so that the server's
+	/// answers arrive; ConnectManager's waits use the wall clock, which these frames outrun.
+	/// </summary>
+	public static bool WaitFor(Host host, System.Func<bool> isDone)
+	{
+		for (int i = 0; i < 2000 && !isDone(); ++i)
+		{
+			Thread.Sleep(1);
+			host.Frames(1);
+		}
+		return isDone();
+	}
+
+	/// <summary>The game is logged in and ConnectManager has seen it (step 0).</summary>
+	public static bool IsLoggedIn() { return NetManager._IsNetworkOK() && LoadingManager.GetConnectManager().m_nConnectStep == 0; }
 
 	/// <summary>Points the game at the test data folder before anything reads it.</summary>
 	public static void Use() { string strPath = Path; }
