@@ -115,9 +115,11 @@ namespace UnityEngine
 					Call(mb, "Start", null, false);
 				}
 			}
-			Send("FixedUpdate");
+			// One list for the frame: each message checks again that its receiver is still live.
+			List<MonoBehaviour> behaviours = Behaviours(false);
+			Send(behaviours, "FixedUpdate");
 			Physics.Simulate(Time.fixedDeltaTime);
-			Send("Update");
+			Send(behaviours, "Update");
 			RunInvokes();
 			RunRoutines(false);
 			foreach (GameObject obj in Objects())
@@ -139,8 +141,8 @@ namespace UnityEngine
 					}
 				}
 			}
-			Send("LateUpdate");
-			Send("OnGUI");
+			Send(behaviours, "LateUpdate");
+			Send(behaviours, "OnGUI");
 			RunRoutines(true);
 			RunDestroys();
 			Time.Advance();
@@ -184,9 +186,9 @@ namespace UnityEngine
 			return list;
 		}
 
-		private static void Send(string strMessage)
+		private static void Send(List<MonoBehaviour> behaviours, string strMessage)
 		{
-			foreach (MonoBehaviour mb in Behaviours(true))
+			foreach (MonoBehaviour mb in behaviours)
 			{
 				if (!mb.m_isDestroyed && mb.m_isStarted && mb.enabled && mb.gameObject.activeInHierarchy)
 				{
