@@ -157,6 +157,7 @@ public class TutorialManager : MonoBehaviour
         m_alTutorialData.Clear();
 
         m_isReplaying = false;
+        m_isPause = false;
         m_clsGameManager.TutorialPause(false);
         m_clsGameManager.TutorialEnd();
     }

@@ -26,4 +26,25 @@ public class TutorialTests
 		CXMLManager.LoadXMLData(TestData.Path + "/_BallData.dat");
 		Assert.Equal(1, CXMLManager.GetOptionData(10));
 	}
+
+	[Fact]
+	public void AnExitAtTheTipLeavesNoPauseForTheNextTutorial()
+	{
+		Host host = new Host(false, TextWriter.Null);
+		TestData.BootToMenu(host);
+		host.Execute("tap 4.Tutorial");
+		host.Execute("wait 1.2");
+		host.Execute("tap 0.Tutorial0");
+		host.Execute("wait 4");
+		Assert.True(GameObject.Find("TutorialManager").GetComponent<TutorialManager>().m_isPause);
+		host.Execute("tap TutorialExit");
+		host.Execute("wait 1");
+		Assert.Equal(GAME_STATE.TUTORIALMENU, TestData.Game().m_eGameState);
+
+		host.Execute("tap 1.Tutorial1");
+		host.Execute("wait 1.5");
+		Assert.Equal(GAME_STATE.TUTORIAL, TestData.Game().m_eGameState);
+		host.Execute("wait 4");
+		Assert.Equal(GAME_STATE.TUTORIALMENU, TestData.Game().m_eGameState);
+	}
 }
