@@ -116,9 +116,10 @@ public class ConnectManager : MonoBehaviour
 		{
 			m_isAutoConnect		= true;
 			m_nConnectStep		= 6;			// 연결중
-			// From here SetConnectStatus counts the wait for WELCOME_ACK, and after 10 s with no
-			// packet it drops to step 10.
+			// From here SetConnectStatus counts the wait for WELCOME_ACK from the open, however
+			// long the connect took, and after 10 s with no packet it drops to step 10.
 			m_isWatingPacket	= true;
+			m_dateStartTime		= System.DateTime.Now;
 			SetConnectStatus();
 		}
 	}

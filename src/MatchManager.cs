@@ -157,7 +157,7 @@ public static class MatchManager
     static void onWaitingRoomCompletedEvent(bool didSucceed)
     {
         // A cancelled or failed waiting room leaves the game not in progress, so every send
-        // afterwards is ignored.
+        // afterwards is ignored; the room is left here, as LeaveRoom leaves only a game in progress.
         m_isGameInProgress = didSucceed;
 
         if (m_isGameInProgress == true)
@@ -168,7 +168,7 @@ public static class MatchManager
         {
             m_csUIMain.MatchWaiting(2);
 
-            LeaveRoom();
+            GPGMultiplayer.leaveRoom();
         }
 
         Define.DisplayLog("onWaitingRoomCompletedEvent = " + didSucceed);
@@ -404,6 +404,11 @@ public static class MatchManager
         {
             int nPoint;
             if (int.TryParse(arrStrData[1], out nPoint) == false)
+            {
+                return;
+            }
+            // The peer sends its end twice: the copy of an end already handled is dropped.
+            if (m_isOtherEndGame == true)
             {
                 return;
             }

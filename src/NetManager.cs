@@ -229,6 +229,7 @@ public class NetManager : MonoBehaviour
 			catch(System.Exception)
 			{
 				bConnectResult				= false;
+				m_socket.Close();
 				m_socket					= null;
 				m_isConnect					= false;
 			}
@@ -267,6 +268,10 @@ public class NetManager : MonoBehaviour
 				catch (System.Exception ex) {
 					LogWarning("Error Disconnet Error : " + ex.ToString());
 				}
+			}
+			else {
+				// A link the server dropped is closed too, so the next Connect leaks no socket.
+				m_socket.Close();
 			}
 		}
 		m_isConnect						= false;

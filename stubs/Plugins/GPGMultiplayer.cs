@@ -32,10 +32,16 @@ public static class GPGMultiplayer
 		GPGMultiplayerManager.Post(() => GPGMultiplayerManager.RaiseRoomCreated(room));
 	}
 
+	private static bool s_isCancelNext;
+
+	// Only a test's own call has the player cancel the next waiting room.
+	public static void CancelNextWaitingRoom() { s_isCancelNext = true; }
+
 	// The other participant is the relay, so the waiting room completes at once.
 	public static void showWaitingRoom(int minParticipantsToStart)
 	{
-		bool isInRoom = s_room != null;
+		bool isInRoom = s_room != null && !s_isCancelNext;
+		s_isCancelNext = false;
 		GPGMultiplayerManager.Post(() => GPGMultiplayerManager.RaiseWaitingRoomCompleted(isInRoom));
 	}
 

@@ -161,6 +161,10 @@ public class OnlineTests
 		Assert.Equal(Define.STRING_YOUDRAW, Text("MatchResultText"));
 
 		m_host.Execute("tap 0.MatchAgain");
+		// A late copy of the opponent's end, before its ready, does not end the match again.
+		Assert.Equal(MATCH_STATE.WAITING, UIMainOfScene().m_eMatchState);
+		MatchManager.OnReceiveMsg("ENDPLAY@1");
+		Assert.Equal(MATCH_STATE.WAITING, UIMainOfScene().m_eMatchState);
 		m_host.Execute("wait 1");
 		Assert.Equal(MATCH_STATE.PLAY, UIMainOfScene().m_eMatchState);
 		Assert.Equal("0", Text("OtherPoint"));
@@ -171,5 +175,22 @@ public class OnlineTests
 		Assert.Equal(MATCH_STATE.NONE, UIMainOfScene().m_eMatchState);
 		Assert.Equal(GAME_STATE.ONLINE, TestData.Game().m_eGameState);
 		Assert.NotNull(GameObject.Find("1.Match"));
+
+		// The player cancels the waiting room: the room is left.
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			GPGMultiplayer.CancelNextWaitingRoom();
+			m_host.Execute("tap 1.Match");
+			WaitLog(log, "onWaitingRoomCompletedEvent = False");
+			WaitLog(log, "GPGMultiplayer left");
+			Assert.Equal(MATCH_STATE.NONE, UIMainOfScene().m_eMatchState);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
 	}
 }

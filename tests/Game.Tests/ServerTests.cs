@@ -124,6 +124,42 @@ public class ServerTests : IDisposable
 		Assert.Equal(0, csConnect.m_nConnectStep);
 	}
 
+	[Fact]
+	public void AConnectThatTakesNineSecondsStillWaitsForTheWelcome()
+	{
+		TestData.BootToMenu(m_host);
+		ConnectManager csConnect = LoadingManager.GetConnectManager();
+		WaitFor(() => !csConnect.m_isConnecting);
+		// A server that takes the connection and says nothing yet.
+		System.Net.Sockets.TcpListener[] listeners = new System.Net.Sockets.TcpListener[3];
+		for (int i = 0; i < 3; ++i)
+		{
+			listeners[i] = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 8203 + i);
+			listeners[i].Start();
+		}
+		try
+		{
+			csConnect.AutoConnect();
+			// The game sees the open 9.5 s after it asked for it, as on a slow network.
+			Thread.Sleep(9500);
+			m_host.Frames(1);
+			Assert.Equal(6, csConnect.m_nConnectStep);
+			for (int i = 0; i < 200; ++i)
+			{
+				Thread.Sleep(10);
+				m_host.Frames(1);
+			}
+			Assert.Equal(6, csConnect.m_nConnectStep);
+		}
+		finally
+		{
+			foreach (System.Net.Sockets.TcpListener listener in listeners)
+			{
+				listener.Stop();
+			}
+		}
+	}
+
 	[Theory]
 	[InlineData(1)]
 	[InlineData(2)]
