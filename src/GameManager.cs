@@ -750,10 +750,10 @@ public partial class GameManager : MonoBehaviour
 			}
 
 			// Every 5th combo step adds a heart while at least one remains. Hearts are capped at
-			// 10; on the cap this returns before the score update.
+			// 10; on the cap no heart is added, and the points still count.
 			if (m_nComboCount > 1 && m_nComboCount % 5 == 0)
 			{
-				if (m_nHeartNum > 0)
+				if (m_nHeartNum > 0 && m_nHeartNum < 10)
 				{
 					m_nHeartNum += 1;
 					if (m_nHeartNum > 10)

@@ -122,13 +122,14 @@ public class PlayTests
 			Touch(i % 2 == 0 ? "S" : "A");
 		}
 		Assert.Equal("+5", Text("HeartPlusText"));
-		string strPoint = Text("PointText");
+		// At the cap a fifth combo step adds no heart, but its points still count.
 		for (int i = 25; i < 30; ++i)
 		{
+			string strPoint = Text("PointText");
 			Touch(i % 2 == 0 ? "S" : "A");
+			Assert.NotEqual(strPoint, Text("PointText"));
 		}
 		Assert.Equal("+5", Text("HeartPlusText"));
-		Assert.NotEqual(strPoint, Text("PointText"));
 	}
 
 	[Fact]
