@@ -77,7 +77,9 @@ class CXMLManager
 				}
 				catch (System.Exception e)
 				{
+					// A file that cannot be read is made anew with a new file's defaults.
 					m_isLoaded = false;
+					isNewCreate = true;
 					Define.LogWarning(e.ToString());
 				}
 				finally
@@ -90,7 +92,7 @@ class CXMLManager
 		
 		if (isNewCreate)
 		{
-			CreateOptionData(false);
+			CreateOptionData(!m_isLoaded);
 			
 			using (System.IO.FileStream fs = System.IO.File.Open(strPath, System.IO.FileMode.Open))
 			{

@@ -1,3 +1,4 @@
+using System.IO;
 using Xunit;
 
 public class OptionFileTests
@@ -23,6 +24,22 @@ public class OptionFileTests
 		Assert.Equal(255128000, CXMLManager.GetOptionData(Define.OPTION_TILT_ZERO_Y_POS));
 		Assert.Equal("ID42", CXMLManager.GetIdentity());
 		Assert.Equal(1f, CXMLManager.GetItemColor(1).r);
+	}
+
+	[Fact]
+	public void ACutOffFileIsMadeAnewWithTheDefaultsAndTakesNewOptions()
+	{
+		CXMLManager.Init();
+		CXMLManager.SetOptionData(Define.OPTION_CAMERA_MODE, 2);
+		File.WriteAllText(m_strFile, "<OptionData><Option szIdentity=\"ID42\" szRegID=\"KR_12345\" nIDChange=\"0\" nBGM=\"1\"");
+
+		CXMLManager.LoadXMLData(m_strFile);
+		Assert.Equal(1, CXMLManager.GetOptionData(Define.OPTION_CAMERA_MODE));
+		CXMLManager.SetOptionData(Define.OPTION_BGM, 0);
+
+		CXMLManager.m_clsOptionData = new COptionData();
+		CXMLManager.LoadXMLData(m_strFile);
+		Assert.Equal(0, CXMLManager.GetOptionData(Define.OPTION_BGM));
 	}
 
 	[Fact]
