@@ -3,6 +3,7 @@ using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Text;
+using System.Globalization;
 using UnityEngine;
 using System.Collections;
 
@@ -75,40 +76,39 @@ class XMLPlayData
             ReplayData currData = (ReplayData)alData[nIndex];
             XmlElement xmlData = xmlDocMain.CreateElement(strElementName);
 
-            // Values are written with the current culture's ToString; float.Parse on load also
-            // uses the current culture, so a file saved under a comma-decimal culture reads back
-            // only in a matching one.
+            // Values with a decimal point or a minus sign are written and read in the invariant
+            // culture, so a file saved under any culture reads back the same in any other.
             xmlData.SetAttribute("GameState", ((int)(currData.m_eGameState)).ToString());
 
-            xmlData.SetAttribute("PositionX", currData.m_v3Position.x.ToString());
-            xmlData.SetAttribute("PositionY", currData.m_v3Position.y.ToString());
-            xmlData.SetAttribute("PositionZ", currData.m_v3Position.z.ToString());
+            xmlData.SetAttribute("PositionX", currData.m_v3Position.x.ToString(CultureInfo.InvariantCulture));
+            xmlData.SetAttribute("PositionY", currData.m_v3Position.y.ToString(CultureInfo.InvariantCulture));
+            xmlData.SetAttribute("PositionZ", currData.m_v3Position.z.ToString(CultureInfo.InvariantCulture));
 
-            xmlData.SetAttribute("RotationX", currData.m_rotRotation.x.ToString());
-            xmlData.SetAttribute("RotationY", currData.m_rotRotation.y.ToString());
-            xmlData.SetAttribute("RotationZ", currData.m_rotRotation.z.ToString());
-            xmlData.SetAttribute("RotationA", currData.m_rotRotation.w.ToString());
+            xmlData.SetAttribute("RotationX", currData.m_rotRotation.x.ToString(CultureInfo.InvariantCulture));
+            xmlData.SetAttribute("RotationY", currData.m_rotRotation.y.ToString(CultureInfo.InvariantCulture));
+            xmlData.SetAttribute("RotationZ", currData.m_rotRotation.z.ToString(CultureInfo.InvariantCulture));
+            xmlData.SetAttribute("RotationA", currData.m_rotRotation.w.ToString(CultureInfo.InvariantCulture));
 
             xmlData.SetAttribute("AniName", currData.m_strAniName);
-            xmlData.SetAttribute("AniSpeed", currData.m_fAniSpeed.ToString());
+            xmlData.SetAttribute("AniSpeed", currData.m_fAniSpeed.ToString(CultureInfo.InvariantCulture));
             xmlData.SetAttribute("KeyInput", currData.m_dwKeyInput.ToString());
 
-            xmlData.SetAttribute("BallPosX", currData.m_v3BallPosition.x.ToString());
-            xmlData.SetAttribute("BallPosY", currData.m_v3BallPosition.y.ToString());
-            xmlData.SetAttribute("BallPosZ", currData.m_v3BallPosition.z.ToString());
+            xmlData.SetAttribute("BallPosX", currData.m_v3BallPosition.x.ToString(CultureInfo.InvariantCulture));
+            xmlData.SetAttribute("BallPosY", currData.m_v3BallPosition.y.ToString(CultureInfo.InvariantCulture));
+            xmlData.SetAttribute("BallPosZ", currData.m_v3BallPosition.z.ToString(CultureInfo.InvariantCulture));
 
-            xmlData.SetAttribute("RotationBallX", currData.m_rotBallRotation.x.ToString());
-            xmlData.SetAttribute("RotationBallY", currData.m_rotBallRotation.y.ToString());
-            xmlData.SetAttribute("RotationBallZ", currData.m_rotBallRotation.z.ToString());
-            xmlData.SetAttribute("RotationBallA", currData.m_rotBallRotation.w.ToString());
+            xmlData.SetAttribute("RotationBallX", currData.m_rotBallRotation.x.ToString(CultureInfo.InvariantCulture));
+            xmlData.SetAttribute("RotationBallY", currData.m_rotBallRotation.y.ToString(CultureInfo.InvariantCulture));
+            xmlData.SetAttribute("RotationBallZ", currData.m_rotBallRotation.z.ToString(CultureInfo.InvariantCulture));
+            xmlData.SetAttribute("RotationBallA", currData.m_rotBallRotation.w.ToString(CultureInfo.InvariantCulture));
 
             xmlData.SetAttribute("ComboCount", currData.m_nComboCount.ToString());
             xmlData.SetAttribute("HeartNum", currData.m_nHeartNum.ToString());
-            xmlData.SetAttribute("GirlSound", currData.m_nGirlSound.ToString());
+            xmlData.SetAttribute("GirlSound", currData.m_nGirlSound.ToString(CultureInfo.InvariantCulture));
             xmlData.SetAttribute("GamePoint", currData.m_nPoint.ToString());
 
-            xmlData.SetAttribute("EffectSound", currData.m_nEffectSound.ToString());
-            xmlData.SetAttribute("EffectVolumn", currData.m_fEffectVolumn.ToString());
+            xmlData.SetAttribute("EffectSound", currData.m_nEffectSound.ToString(CultureInfo.InvariantCulture));
+            xmlData.SetAttribute("EffectVolumn", currData.m_fEffectVolumn.ToString(CultureInfo.InvariantCulture));
 
             xmlData.SetAttribute("MovingPoint", currData.m_nMovingPoint.ToString());
             xmlData.SetAttribute("MoveKind", currData.m_nMoveKind.ToString());
@@ -343,35 +343,35 @@ class XMLPlayData
 
             currTempReplay.m_eGameState = (GAME_STATE)(int.Parse(xAttributeReplayData["GameState"].Value));
 
-            currTempReplay.m_v3Position = new Vector3(float.Parse(xAttributeReplayData["PositionX"].Value),
-                                                        float.Parse(xAttributeReplayData["PositionY"].Value),
-                                                        float.Parse(xAttributeReplayData["PositionZ"].Value));
+            currTempReplay.m_v3Position = new Vector3(float.Parse(xAttributeReplayData["PositionX"].Value, CultureInfo.InvariantCulture),
+                                                        float.Parse(xAttributeReplayData["PositionY"].Value, CultureInfo.InvariantCulture),
+                                                        float.Parse(xAttributeReplayData["PositionZ"].Value, CultureInfo.InvariantCulture));
 
-            currTempReplay.m_rotRotation = new Quaternion(float.Parse(xAttributeReplayData["RotationX"].Value),
-                                                          float.Parse(xAttributeReplayData["RotationY"].Value),
-                                                          float.Parse(xAttributeReplayData["RotationZ"].Value),
-                                                          float.Parse(xAttributeReplayData["RotationA"].Value));
+            currTempReplay.m_rotRotation = new Quaternion(float.Parse(xAttributeReplayData["RotationX"].Value, CultureInfo.InvariantCulture),
+                                                          float.Parse(xAttributeReplayData["RotationY"].Value, CultureInfo.InvariantCulture),
+                                                          float.Parse(xAttributeReplayData["RotationZ"].Value, CultureInfo.InvariantCulture),
+                                                          float.Parse(xAttributeReplayData["RotationA"].Value, CultureInfo.InvariantCulture));
 
             currTempReplay.m_strAniName = xAttributeReplayData["AniName"].Value;
-            currTempReplay.m_fAniSpeed = float.Parse(xAttributeReplayData["AniSpeed"].Value);
+            currTempReplay.m_fAniSpeed = float.Parse(xAttributeReplayData["AniSpeed"].Value, CultureInfo.InvariantCulture);
             currTempReplay.m_dwKeyInput = uint.Parse(xAttributeReplayData["KeyInput"].Value);
 
-            currTempReplay.m_v3BallPosition = new Vector3(float.Parse(xAttributeReplayData["BallPosX"].Value),
-                                                        float.Parse(xAttributeReplayData["BallPosY"].Value),
-                                                        float.Parse(xAttributeReplayData["BallPosZ"].Value));
+            currTempReplay.m_v3BallPosition = new Vector3(float.Parse(xAttributeReplayData["BallPosX"].Value, CultureInfo.InvariantCulture),
+                                                        float.Parse(xAttributeReplayData["BallPosY"].Value, CultureInfo.InvariantCulture),
+                                                        float.Parse(xAttributeReplayData["BallPosZ"].Value, CultureInfo.InvariantCulture));
 
-            currTempReplay.m_rotBallRotation = new Quaternion(float.Parse(xAttributeReplayData["RotationBallX"].Value),
-                                                          float.Parse(xAttributeReplayData["RotationBallY"].Value),
-                                                          float.Parse(xAttributeReplayData["RotationBallZ"].Value),
-                                                          float.Parse(xAttributeReplayData["RotationBallA"].Value));
+            currTempReplay.m_rotBallRotation = new Quaternion(float.Parse(xAttributeReplayData["RotationBallX"].Value, CultureInfo.InvariantCulture),
+                                                          float.Parse(xAttributeReplayData["RotationBallY"].Value, CultureInfo.InvariantCulture),
+                                                          float.Parse(xAttributeReplayData["RotationBallZ"].Value, CultureInfo.InvariantCulture),
+                                                          float.Parse(xAttributeReplayData["RotationBallA"].Value, CultureInfo.InvariantCulture));
 
             currTempReplay.m_nComboCount = int.Parse(xAttributeReplayData["ComboCount"].Value);
             currTempReplay.m_nHeartNum = int.Parse(xAttributeReplayData["HeartNum"].Value);
-            currTempReplay.m_nGirlSound = int.Parse(xAttributeReplayData["GirlSound"].Value);
+            currTempReplay.m_nGirlSound = int.Parse(xAttributeReplayData["GirlSound"].Value, CultureInfo.InvariantCulture);
             currTempReplay.m_nPoint = int.Parse(xAttributeReplayData["GamePoint"].Value);
 
-            currTempReplay.m_nEffectSound = int.Parse(xAttributeReplayData["EffectSound"].Value);
-            currTempReplay.m_fEffectVolumn = float.Parse(xAttributeReplayData["EffectVolumn"].Value);
+            currTempReplay.m_nEffectSound = int.Parse(xAttributeReplayData["EffectSound"].Value, CultureInfo.InvariantCulture);
+            currTempReplay.m_fEffectVolumn = float.Parse(xAttributeReplayData["EffectVolumn"].Value, CultureInfo.InvariantCulture);
             
             currTempReplay.m_nMovingPoint = int.Parse(xAttributeReplayData["MovingPoint"].Value);
             currTempReplay.m_nMoveKind = int.Parse(xAttributeReplayData["MoveKind"].Value);

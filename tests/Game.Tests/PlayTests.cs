@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -71,14 +72,19 @@ public class PlayTests
 		{
 			File.Delete(strFile);
 		}
+		// Saved under a comma-decimal language, the recording keeps the decimal point it is read with.
+		CultureInfo ciBefore = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		m_host.Execute("key F5");
 		m_host.Execute("wait 1");
 		m_host.Execute("key F6");
 		m_host.Execute("wait 0.1");
+		CultureInfo.CurrentCulture = ciBefore;
 
 		string[] strFiles = Directory.GetFiles(TestData.Path + "/Resources", "_Play_*.xml");
 		Assert.Single(strFiles);
 		Assert.Contains("<Data_", File.ReadAllText(strFiles[0]));
+		Assert.DoesNotContain(",", File.ReadAllText(strFiles[0]));
 	}
 
 	[Fact]

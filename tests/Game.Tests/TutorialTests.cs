@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -10,9 +11,14 @@ public class TutorialTests
 		Host host = new Host(false, TextWriter.Null);
 		TestData.Use();
 		File.Delete(TestData.Path + "/_BallData.dat");
+		// A phone set to a comma-decimal language reads the recording as it was written.
+		CultureInfo ciBefore = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		host.Boot();
 		host.Execute("wait 9.5");
+		CultureInfo.CurrentCulture = ciBefore;
 		Assert.Equal(GAME_STATE.TUTORIAL, TestData.Game().m_eGameState);
+		Assert.Equal(102.389f, TestData.Game().m_trsBall.position.y, 0.01f);
 		Assert.Equal("GameTip0", GameObject.Find("GameTip").GetComponent<GUITexture>().texture.name);
 		Assert.Equal(Define.STRING_CONTINUE, GameObject.Find("TutorialNotice").GetComponent<SpriteText>().Text);
 		// Paused at the tip: the recording does not go on by itself.
