@@ -142,6 +142,7 @@ class XMLPlayData
 
                     XmlSerializer xmlsSerialize = new XmlSerializer(type);
                     xmlsSerialize.Serialize(strWrite, obj, ns);
+                    bResult = true;
                 }
                 catch (Exception e)
                 {
@@ -153,10 +154,6 @@ class XMLPlayData
                 {
                     strWrite.Close();
                     fs.Close();
-
-                    // The finally block runs after the catch too, so this method returns true even
-                    // when serialization failed; the warning log is the only sign of failure.
-                    bResult = true;
                 }
             }
         }
