@@ -24,6 +24,7 @@ public class TutorialManager : MonoBehaviour
         
         m_alTutorialData.Clear();
 
+        m_nZoneStep = 0;
         m_nHelpIndex = 0;
 
         m_isReplaying = false;
