@@ -59,7 +59,7 @@ internal class Global
             return "00:00.000";
 
         string strSeconds = (nMilliseconds / 1000).ToString();
-        string strMilliseconds = (nMilliseconds % 1000).ToString();
+        string strMilliseconds = (nMilliseconds % 1000).ToString("000");
 
         //  decide minute
         int Minute = System.Convert.ToInt32(strSeconds);
@@ -256,7 +256,7 @@ internal class Global
         quatTmp.ToAngleAxis(out fAngle, out v3Axis);
         if (v3Axis.z < 0)
         {
-            fAngle = 6.28318548f - fAngle;
+            fAngle = 360.0f - fAngle;
         }
     }
 
