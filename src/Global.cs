@@ -18,7 +18,7 @@ internal class Global
         string[] buf = szNum.Split('.');
         if (buf.Length == 1)
         {
-            return "000.00";
+            buf = new string[] { szNum, "00" };
         }
 
         string temp1 = buf[0];
@@ -162,7 +162,7 @@ internal class Global
         string[] buf = szNum.Split('.');
         if (buf.Length == 1)
         {
-            return "00.00";
+            buf = new string[] { szNum, "00" };
         }
 
         string temp1 = buf[0];
