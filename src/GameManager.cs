@@ -423,7 +423,7 @@ public partial class GameManager : MonoBehaviour
 		
 		// 새로운 방향성을 설정
 		v2MoveDir = v2MoveDir.normalized;
-		m_v3CalcDir = v2MoveDir;
+		m_v3CalcDir = new Vector3(v2MoveDir.x, 0f, v2MoveDir.y);
 		m_fCalcAccelation = fAccelation;
 		
 		if (isMoving)
@@ -1669,7 +1669,7 @@ public partial class GameManager : MonoBehaviour
 
 		// Sound 출력
 		// Girl Sound 는 한번만 재생되도록 처리된 상태로 들어온다(무조건 한번만 출력될 수 있도록 변수 초기화 처리를 해줘야한다)
-		if (csReplayData.m_nGirlSound == 0)
+		if (csReplayData.m_nGirlSound > -1)
 		{
 			m_csSoundManager.PlaySound((byte)(csReplayData.m_nGirlSound));
 		}
