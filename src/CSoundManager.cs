@@ -159,10 +159,9 @@ public class CSoundManager : MonoBehaviour
 		{
 			if(sData.isPlaying)
 			{
-				// The upper bound is exclusive here but inclusive for the random pick below, so a
-				// clip at bMaxIndex that is already playing is not stopped before it may play
-				// again.
-				for(byte i = bMinIndex;i < bMaxIndex;i++)
+				// The upper bound is inclusive here as for the random pick below, so a clip at
+				// bMaxIndex that is already playing is stopped before it may play again.
+				for(byte i = bMinIndex;i <= bMaxIndex;i++)
 				{
 					if(sData.clip == m_vecSound[i])
 					{
@@ -218,6 +217,7 @@ public class CSoundManager : MonoBehaviour
 			{
 				sData.clip	= m_vecSound[bSound];
 				sData.loop	= true;
+				sData.volume	= 1f;
 				sData.Play();
 				return;
 			}

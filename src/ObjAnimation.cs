@@ -242,7 +242,11 @@ public class ObjAnimation : MonoBehaviour
         {
             foreach (AnimationState animState in this.animation)
             {
-                m_fPauseSpeed = animState.speed;
+                // A second pause finds the speed already at zero and keeps the one saved first.
+                if (animState.speed != 0.0f)
+                {
+                    m_fPauseSpeed = animState.speed;
+                }
             }
 
             foreach (AnimationState animState in this.animation)
