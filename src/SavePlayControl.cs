@@ -17,10 +17,13 @@ public class SavePlayControl : MonoBehaviour
         m_alPlayData = new ArrayList();
     }
 
-    void FixedUpdate()
+    void Update()
     {
         ControlKeyCheck();
+    }
 
+    void FixedUpdate()
+    {
         if (m_clsGameManager)
         {
             if (m_isPlayData == true)

@@ -32,10 +32,13 @@ public class TutorialManager : MonoBehaviour
         m_dwLoadKind = 0;
     }
 
-    void FixedUpdate()
+    void Update()
     {
         CheckKeyInput();
+    }
 
+    void FixedUpdate()
+    {
         if (m_isReplaying && !m_isPause)
         {
             if (m_alTutorialData.Count > m_nZoneStep)
