@@ -345,7 +345,7 @@ static class GameScene
 		SavePlayControl csSavePlayControl = objSavePlayControl.AddComponent<SavePlayControl>();
 		csSavePlayControl.m_clsGameManager = csGameManager;
 
-		// CInputManager.SetUIList() clears its list and registers what is under "UISet"; UIMain
+		// CInputManager.SetUIList() clears its lists and registers what is under "UISet"; UIMain
 		// registers its own elements with SetUIList("UIMain"), so UIMain is not put under it.
 		new GameObject("UISet");
 	}

@@ -157,6 +157,7 @@ class CInputManager : MonoBehaviour
 		}
 
 		m_vecUIList.Clear();
+		m_vecControlList.Clear();
 
 		GameObject objUIList = GameObject.Find( "UISet" );
 		if( objUIList )

@@ -63,6 +63,22 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void TheMoveButtonMovesTheCharacterAfterTheGameSceneLoadsAgain()
+	{
+		StartGame();
+		// The first load's controls, in use, are destroyed with its scene; the second load's are
+		// registered.
+		Application.LoadLevelAsync("2_GameScene");
+		m_host.Execute("wait 3");
+		m_host.Execute("tap 0.Start");
+		m_host.Execute("wait 3");
+		Vector3 v3Char = TestData.Game().m_trsMainChar.position;
+		m_host.Execute("hold Left 1");
+		Vector3 v3Moved = TestData.Game().m_trsMainChar.position - v3Char;
+		Assert.True(v3Moved.magnitude > 5f, "the character moved " + v3Moved);
+	}
+
+	[Fact]
 	public void F5AndF6RecordAndSaveAReplayByHand()
 	{
 		StartGame();
