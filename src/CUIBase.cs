@@ -326,10 +326,9 @@ public class CUIBase : MonoBehaviour, IComparable
 		}
 		else
 		{
-			// Leaving while in the UP state sends the cancel message. EventProcess resets UP to
-			// NONE in the same frame it is set, so this needs UP to survive into a frame without a
-			// hit.
-			if( m_eState == TOUCH_STATE.TS_UP && !m_isControl )
+			// Leaving while held (DOWN or DOWNED) sends the cancel message: the finger slid off or
+			// was lifted elsewhere, so no release reached the element.
+			if( IsDownState() && !m_isControl )
             {
                 if (m_szMessageTarget != null && m_szMessageCancle != string.Empty && m_isSendMessage)
                 {

@@ -53,6 +53,28 @@ public class TouchControlTests
 	}
 
 	[Fact]
+	public void AFingerSlidingOffTheHeldMoveButtonLetsItGo()
+	{
+		BootToMenu();
+		Touch touch = new Touch { position = Host.Centre("MoveBtn"), phase = TouchPhase.Began };
+		Input.SetTouches(touch);
+		m_host.Frames(1);
+		touch.phase = TouchPhase.Stationary;
+		Input.SetTouches(touch);
+		m_host.Execute("wait 0.2");
+		Assert.False(UI("AttackBtn").m_isActive);
+
+		// The finger slides to an empty spot and stays down there.
+		touch.position = new Vector2(400f, 600f);
+		touch.phase = TouchPhase.Moved;
+		Input.SetTouches(touch);
+		m_host.Execute("wait 0.2");
+		Assert.True(UI("AttackBtn").m_isActive);
+		Assert.True(UI("ResetBtn").m_isActive);
+		Input.SetTouches();
+	}
+
+	[Fact]
 	public void UIProcessPutsTheMoveButtonAboveTheFingerAndTargetsABall()
 	{
 		BootToMenu();
