@@ -402,7 +402,7 @@ public class CUIBase : MonoBehaviour, IComparable
 	public void FadeIn( float fTime )
 	{
 		m_fPrevAlpha = 0.0f;
-		// Fades run between 0 and 0.5 alpha, not to 1.
+		// FadeIn runs from 0 to 0.5 alpha, not to 1; FadeOut from the current alpha to 0.
 		m_fTargetAlpha = 0.5f;
 		m_fFadeTime = fTime;
 		
@@ -412,7 +412,7 @@ public class CUIBase : MonoBehaviour, IComparable
 
 	public void FadeOut( float fTime )
 	{
-		m_fPrevAlpha = 0.5f;
+		m_fPrevAlpha = m_v4Color.a;
 		m_fTargetAlpha = 0.0f;
 		m_fFadeTime = fTime;
 		

@@ -43,8 +43,7 @@ public class CUIText : MonoBehaviour
 
 	public void FadeIn( float fTime )
 	{
-		// FadeIn goes from 0 to 1, but FadeOut starts from 0.5; a faded-in text jumps down to 0.5
-		// when it fades out.
+		// FadeIn goes from 0 to 1; FadeOut starts from the current alpha.
 		m_fPrevAlpha = 0.0f;
 		m_fFadeTime = fTime;
 		
@@ -56,7 +55,7 @@ public class CUIText : MonoBehaviour
 
 	public void FadeOut( float fTime )
 	{
-		m_fPrevAlpha = 0.5f;
+		m_fPrevAlpha = m_v4Color.a;
 		m_fTargetAlpha = 0.0f;
 		m_fFadeTime = fTime;
 		

@@ -73,6 +73,22 @@ public class SceneTests
 	}
 
 	[Fact]
+	public void AFadedInTextFadesOutFromItsFullAlpha()
+	{
+		BootToMenu();
+		GameObject objText = new GameObject("FadeText");
+		objText.AddComponent<GUIText>();
+		CUIText csText = objText.AddComponent<CUIText>();
+		csText.FadeIn(0.1f);
+		m_host.Execute("wait 0.2");
+		Assert.Equal(1f, csText.m_v4Color.a);
+
+		csText.FadeOut(1f);
+		m_host.Frames(1);
+		Assert.True(csText.m_v4Color.a > 0.9f, "the fade out starts at " + csText.m_v4Color.a);
+	}
+
+	[Fact]
 	public void CamerasFollowTheCharacterAndTextsScaleToTheScreen()
 	{
 		Screen.width = 960;
