@@ -81,7 +81,7 @@ public class CUIBase : MonoBehaviour, IComparable
 		CUIBase thisText = base.gameObject.GetComponent<CUIBase>();
 		CUIBase cmpBase = cmpText.gameObject.GetComponent<CUIBase>();
 
-		return ( thisText.m_v3Position.z <= cmpBase.m_v3Position.z ? 1 : -1 );
+		return cmpBase.m_v3Position.z.CompareTo( thisText.m_v3Position.z );
 	}
 
 	void Awake () {
