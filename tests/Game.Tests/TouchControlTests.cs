@@ -34,12 +34,7 @@ public class TouchControlTests
 		m_host.Execute("tap TargetBall");
 		Assert.Equal(new Vector2(73.5f, 75f), uiTarget.GetScale());
 
-		Touch touch = new Touch { position = Host.Centre("MoveBtn"), phase = TouchPhase.Began };
-		Input.SetTouches(touch);
-		m_host.Frames(1);
-		touch.phase = TouchPhase.Stationary;
-		Input.SetTouches(touch);
-		m_host.Execute("wait 0.5");
+		Touch touch = HoldMoveButton();
 		Assert.False(UI("AttackBtn").m_isActive);
 		Assert.False(UI("ResetBtn").m_isActive);
 		touch.phase = TouchPhase.Ended;
@@ -52,16 +47,23 @@ public class TouchControlTests
 		Assert.Equal(uiTarget.GetBaseScale2(), uiTarget.GetScale());
 	}
 
-	[Fact]
-	public void AFingerSlidingOffTheHeldMoveButtonLetsItGo()
+	// A finger put on the move button and kept there.
+	private Touch HoldMoveButton()
 	{
-		BootToMenu();
 		Touch touch = new Touch { position = Host.Centre("MoveBtn"), phase = TouchPhase.Began };
 		Input.SetTouches(touch);
 		m_host.Frames(1);
 		touch.phase = TouchPhase.Stationary;
 		Input.SetTouches(touch);
-		m_host.Execute("wait 0.2");
+		m_host.Execute("wait 0.5");
+		return touch;
+	}
+
+	[Fact]
+	public void AFingerSlidingOffTheHeldMoveButtonLetsItGo()
+	{
+		BootToMenu();
+		Touch touch = HoldMoveButton();
 		Assert.False(UI("AttackBtn").m_isActive);
 
 		// The finger slides to an empty spot and stays down there.
