@@ -756,11 +756,6 @@ public partial class GameManager : MonoBehaviour
 				if (m_nHeartNum > 0 && m_nHeartNum < 10)
 				{
 					m_nHeartNum += 1;
-					if (m_nHeartNum > 10)
-					{
-						m_nHeartNum = 10;
-						return;
-					}
 					m_clsUIManager.SetHeart(m_nHeartNum, true);
 					m_csSoundManager.PlaySound(Define.SOUND_HEARTCREATE);
 					m_nEffetSound = Define.SOUND_HEARTCREATE;
