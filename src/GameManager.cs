@@ -179,10 +179,10 @@ public partial class GameManager : MonoBehaviour
 		CameraModeChange();	// 카메라 설정
 		// Option slots used here and below: 3 guide, 4 camera mode, 5 move speed, 8 shoes, 9 ball
 		// kind, 10 tutorial done (0 means not yet).
-		int nShoesKind = CXMLManager.GetOptionData(8);	// 신발 설정
+		int nShoesKind = CXMLManager.GetOptionData(Define.OPTION_SHOES_KIND);	// 신발 설정
 		ShoesChange(nShoesKind);
 
-		int nFootBallKind = CXMLManager.GetOptionData(9);	// 서브사커 설정
+		int nFootBallKind = CXMLManager.GetOptionData(Define.OPTION_BALL_KIND);	// 서브사커 설정
 		BallChange(nFootBallKind);
 		m_clsUIManager.Init();
 		m_clsUIManager.SetGameManager(this);
@@ -1327,7 +1327,7 @@ public partial class GameManager : MonoBehaviour
 	// 카메라 모드 조정
 	public void CameraModeChange()
 	{
-		int nCameraMode = CXMLManager.GetOptionData(4);
+		int nCameraMode = CXMLManager.GetOptionData(Define.OPTION_CAMERA_MODE);
 		
 		// 카메라 focus position과 기준 카메라 거리 값 셋팅
 		float fCamFocusPoint = 60.0f;
@@ -1358,7 +1358,7 @@ public partial class GameManager : MonoBehaviour
 	// 가이드 설정
 	public void SetGuide()
 	{
-		int nType = CXMLManager.GetOptionData(3);
+		int nType = CXMLManager.GetOptionData(Define.OPTION_GUIDE);
 		m_isBallEffect = (nType == 0 ? false : true);
 	}
 	
@@ -1875,7 +1875,7 @@ public partial class GameManager : MonoBehaviour
 		v2MoveDir = v2MoveDir.normalized;
 		
 		// Option의 입력값 가져옴
-		int nOptionMove = CXMLManager.GetOptionData(5);
+		int nOptionMove = CXMLManager.GetOptionData(Define.OPTION_CONTROL);
 		float fTimer = 1f;
 		switch (nOptionMove)
 		{
