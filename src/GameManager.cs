@@ -377,10 +377,10 @@ public partial class GameManager : MonoBehaviour
 
 		//////////////////////////////
 		// 발차기 에니메이션이 시작한다.
-		if (m_nActionKind == 6)
+		if (m_nActionKind == (int)CActionKind.ACTION_START)
 		{
 			StartBall();	// 공이 날아간다
-			m_nActionKind = 0;
+			m_nActionKind = (int)CActionKind.ACTION_KICK;
 			// Idle 기본상태로 변경
 			m_clsMainCharAni.Start("StartEnd", string.Empty, false, 1f, "UpIdle", true, 1f);
 
@@ -393,7 +393,7 @@ public partial class GameManager : MonoBehaviour
 		bool isKnee = false;
 		bool isHeading = false;
 		// Keyboard A/S/D is read only when no action is in progress (kind 0).
-		if (m_nActionKind == 0)
+		if (m_nActionKind == (int)CActionKind.ACTION_KICK)
 		{
 			isKick = Input.GetKey(KeyCode.A);
 			isKnee = Input.GetKey(KeyCode.S);
@@ -1574,7 +1574,7 @@ public partial class GameManager : MonoBehaviour
 		// The ball is frozen during the tutorial; TutorialEnd turns physics back on.
 		m_trsBall.rigidbody.isKinematic = true;
 		m_trsBall.rigidbody.useGravity = false;
-		m_nActionKind = 0;
+		m_nActionKind = (int)CActionKind.ACTION_KICK;
 		
 		m_objRealBall.SetActive(true);
 		m_objDummyBall.SetActive(false);
