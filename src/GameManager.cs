@@ -297,7 +297,7 @@ public partial class GameManager : MonoBehaviour
 				{
 					CreateMission();
 				}
-				else if (nRand < 20 && m_nHeartNum < 10 && m_nHeartNum > 0 && m_alMission.Count == 0 
+				else if (nRand < 20 && m_nHeartNum < Define.MAX_HEART && m_nHeartNum > 0 && m_alMission.Count == 0 
 					&& Time.time - m_fEndMissionTime > 3f)					// 20% 확률
 				{
 					CreateMission();
@@ -753,7 +753,7 @@ public partial class GameManager : MonoBehaviour
 			// 10; on the cap no heart is added, and the points still count.
 			if (m_nComboCount > 1 && m_nComboCount % 5 == 0)
 			{
-				if (m_nHeartNum > 0 && m_nHeartNum < 10)
+				if (m_nHeartNum > 0 && m_nHeartNum < Define.MAX_HEART)
 				{
 					m_nHeartNum += 1;
 					m_clsUIManager.SetHeart(m_nHeartNum, true);
@@ -1546,9 +1546,9 @@ public partial class GameManager : MonoBehaviour
 		{
 			// 하트 깎은 수 만큼 되돌려준다.
 			m_nHeartNum = m_nHeartNum + m_nMissionHeart;
-			if (m_nHeartNum > 10)
+			if (m_nHeartNum > Define.MAX_HEART)
 			{
-				m_nHeartNum = 10;
+				m_nHeartNum = Define.MAX_HEART;
 			}
 			m_csSoundManager.PlaySound(Define.SOUND_HEARTCREATE);
 			m_clsUIManager.SetHeart(m_nHeartNum, false);
