@@ -552,7 +552,7 @@ public partial class GameManager : MonoBehaviour
 			}
 			// Replay key bits: kick adds 1, knee adds 2, heading adds 4. SetPlayData reads bits
 			// 0x01, 0x02 and 0x04. GetPlayData clears the value after each sample.
-			m_dwKeyInput++;
+			m_dwKeyInput += Define.KEYINPUT_KICK;
 		}
 		else if (isKnee)
 		{
@@ -560,14 +560,14 @@ public partial class GameManager : MonoBehaviour
 			m_clsMainCharAni.Start((isRight ? "RKnee" : "LKnee"), string.Empty, false, 0.7f, "UpIdle", true, 1f);
 			m_nActionKind = isRight ? (int)CActionKind.ACTION_KNEE_R : (int)CActionKind.ACTION_KNEE_L;
 			CheckPrevJudge(m_nActionKind);
-			m_dwKeyInput += 2;
+			m_dwKeyInput += Define.KEYINPUT_KNEE;
 		}
 		else if (isHeading)
 		{
 			m_clsMainCharAni.Start("Heading", string.Empty, false, 0.7f, "UpIdle", true, 1f);
 			m_nActionKind = (int)CActionKind.ACTION_HEADING;
 			CheckPrevJudge(m_nActionKind);
-			m_dwKeyInput += 4;
+			m_dwKeyInput += Define.KEYINPUT_HEADING;
 		}
 		else if (m_clsMainCharAni.IsPlaying("Idle")
 			|| m_clsMainCharAni.IsPlaying("UpIdle") || m_clsMainCharAni.IsPlaying("DownIdle"))
@@ -1677,9 +1677,9 @@ public partial class GameManager : MonoBehaviour
 		// Key 상태 설정
 		uint dwKeyInput = csReplayData.m_dwKeyInput;
 		// Any of the three key bits lights the matching on-screen button.
-		if ((dwKeyInput & 0x01) == 0x01 || (dwKeyInput & 0x02) == 0x02 || (dwKeyInput & 0x04) == 0x04)
+		if ((dwKeyInput & Define.KEYINPUT_KICK) == Define.KEYINPUT_KICK || (dwKeyInput & Define.KEYINPUT_KNEE) == Define.KEYINPUT_KNEE || (dwKeyInput & Define.KEYINPUT_HEADING) == Define.KEYINPUT_HEADING)
 		{
-			m_clsUIManager.SetKeyInput(((dwKeyInput & 0x01) == 0x01 ? true : false), ((dwKeyInput & 0x02) == 0x02 ? true : false), ((dwKeyInput & 0x04) == 0x04 ? true : false));
+			m_clsUIManager.SetKeyInput(((dwKeyInput & Define.KEYINPUT_KICK) == Define.KEYINPUT_KICK ? true : false), ((dwKeyInput & Define.KEYINPUT_KNEE) == Define.KEYINPUT_KNEE ? true : false), ((dwKeyInput & Define.KEYINPUT_HEADING) == Define.KEYINPUT_HEADING ? true : false));
 		}
 
 		// UI 출력 데이터 적용(바뀔시에만 적용되도록 해놨으므로 같은 값이 들어와도 적용되지 않도록 더 완벽하게 처리되도록 적용)
