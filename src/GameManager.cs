@@ -1717,10 +1717,10 @@ public partial class GameManager : MonoBehaviour
 		// BallEffect 처리
 		switch (csReplayData.m_nBallEffect)
 		{
-			case 0: m_matTimingSync.color = new Color(0f, 0f, 0f, 0f); break;
-			case 1: m_matTimingSync.color = new Color(1f, 0f, 0f, 0.7f); break;
-			case 2: m_matTimingSync.color = new Color(1f, 1f, 0f, 0.7f); break;
-			case 3: m_matTimingSync.color = new Color(0f, 1f, 0f, 0.7f); break;
+			case Define.BALLEFFECT_NONE: m_matTimingSync.color = new Color(0f, 0f, 0f, 0f); break;
+			case Define.BALLEFFECT_RED: m_matTimingSync.color = new Color(1f, 0f, 0f, 0.7f); break;
+			case Define.BALLEFFECT_YELLOW: m_matTimingSync.color = new Color(1f, 1f, 0f, 0.7f); break;
+			case Define.BALLEFFECT_GREEN: m_matTimingSync.color = new Color(0f, 1f, 0f, 0.7f); break;
 		}
 	}
 	
@@ -1967,7 +1967,7 @@ public partial class GameManager : MonoBehaviour
 					{
 						m_matTimingSync.color = new Color(1f, 0f, 0f, 0.7f);
 						isActive = true;
-						m_nBallEffect = 1; // kick
+						m_nBallEffect = Define.BALLEFFECT_RED; // kick
 					}
 					break;
 				case 1:
@@ -1975,7 +1975,7 @@ public partial class GameManager : MonoBehaviour
 					{
 						m_matTimingSync.color = new Color(1f, 1f, 0f, 0.7f);
 						isActive = true;
-						m_nBallEffect = 2; // knee
+						m_nBallEffect = Define.BALLEFFECT_YELLOW; // knee
 					}
 					break;
 				case 2:
@@ -1983,7 +1983,7 @@ public partial class GameManager : MonoBehaviour
 					{
 						m_matTimingSync.color = new Color(0f, 1f, 0f, 0.7f);
 						isActive = true;
-						m_nBallEffect = 3; // heading
+						m_nBallEffect = Define.BALLEFFECT_GREEN; // heading
 					}
 					break;
 			}
@@ -1991,7 +1991,7 @@ public partial class GameManager : MonoBehaviour
 
 		if (!isActive)
 		{
-			m_nBallEffect = 0;
+			m_nBallEffect = Define.BALLEFFECT_NONE;
 			m_matTimingSync.color = new Color(0f, 0f, 0f, 0f);
 		}
 	}
