@@ -1618,14 +1618,14 @@ public partial class GameManager : MonoBehaviour
 		csReplayData.m_nBallEffect = m_nBallEffect;
 		
 		// Move Key Setting
-		int nMoveKind = 0;
+		int nMoveKind = Define.TOUCH_NONE;
 		if (m_isKeyLeft)
 		{
-			nMoveKind = 1;
+			nMoveKind = Define.TOUCH_MOVELEFT;
 		}
 		else if (m_isKeyRight)
 		{
-			nMoveKind = 2;
+			nMoveKind = Define.TOUCH_MOVERIGHT;
 		}
 		csReplayData.m_nMoveKind = nMoveKind;
 		
@@ -1704,7 +1704,7 @@ public partial class GameManager : MonoBehaviour
 		}
 		
 		// MoveKey Display
-		m_clsUIManager.SetButtonInput(csReplayData.m_nMoveKind == 1 ? true : false, csReplayData.m_nMoveKind == 2 ? true : false);
+		m_clsUIManager.SetButtonInput(csReplayData.m_nMoveKind == Define.TOUCH_MOVELEFT ? true : false, csReplayData.m_nMoveKind == Define.TOUCH_MOVERIGHT ? true : false);
 		
 		// Wind 처리
 		if (csReplayData.m_nMovingPoint == 100)
