@@ -1277,11 +1277,11 @@ public partial class GameManager : MonoBehaviour
 		materCloth[3] = m_matChar[3];
 		materCloth[4] = m_matChar[4];
 		materCloth[5] = m_matChar[5];
-		if (nShoesKind == 1)
+		if (nShoesKind == Define.SHOES_YELLOW)
 		{
 			materCloth[2] = m_matChar[2];
 		}
-		else if (nShoesKind == 0)
+		else if (nShoesKind == Define.SHOES_BLACK)
 		{
 			materCloth[2] = m_matChar[6];
 		}
@@ -1298,7 +1298,7 @@ public partial class GameManager : MonoBehaviour
 		m_objRealBall.GetComponent<MeshFilter>().mesh = m_meshFootBall[nFootBallKind];
 		m_objDummyBall.GetComponent<MeshFilter>().mesh = m_meshFootBall[nFootBallKind];
 		Material[] matBall = null;
-		if (nFootBallKind == 0)
+		if (nFootBallKind == Define.FOOTBALL_CLASS)
 		{
 			matBall = new Material[3];
 			matBall[0] = m_matFootBall[nFootBallKind];
@@ -1310,7 +1310,7 @@ public partial class GameManager : MonoBehaviour
 		{
 			matBall = new Material[1];
 			matBall[0] = m_matFootBall[nFootBallKind];
-			if (nFootBallKind == 2)
+			if (nFootBallKind == Define.FOOTBALL_BURAZUCA)
 			{
 				m_ColliderGround.sharedMaterial = m_phymatGround[0];
 			}
@@ -2063,7 +2063,7 @@ public partial class GameManager : MonoBehaviour
 		// 상대방의 공 색상 설정
 		m_objOtherBall.GetComponent<MeshFilter>().mesh = m_meshFootBall[naOtherColor[0]];
 		Material[] matBall = null;
-		if (naOtherColor[0] == 0)
+		if (naOtherColor[0] == Define.FOOTBALL_CLASS)
 		{
 			matBall = new Material[3];
 			matBall[0] = m_matFootBall[naOtherColor[0]];
@@ -2084,11 +2084,11 @@ public partial class GameManager : MonoBehaviour
 		materCloth[3] = m_matOtherChar[3];
 		materCloth[4] = m_matOtherChar[4];
 		materCloth[5] = m_matOtherChar[5];
-		if (naOtherColor[1] == 1)
+		if (naOtherColor[1] == Define.SHOES_YELLOW)
 		{
 			materCloth[2] = m_matOtherChar[2];
 		}
-		else if (naOtherColor[1] == 0)
+		else if (naOtherColor[1] == Define.SHOES_BLACK)
 		{
 			materCloth[2] = m_matOtherChar[6];
 		}
