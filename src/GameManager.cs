@@ -214,9 +214,9 @@ public partial class GameManager : MonoBehaviour
 		m_trsBall.rigidbody.Sleep();
 
 		// 500원에 대한 색상 설정
-		SetColorItem(0, CXMLManager.GetItemColor(0));
-		SetColorItem(1, CXMLManager.GetItemColor(1));
-		SetColorItem(2, CXMLManager.GetItemColor(2));
+		SetColorItem(Define.COLOR_SHIRTS, CXMLManager.GetItemColor(Define.COLOR_SHIRTS));
+		SetColorItem(Define.COLOR_PANTS, CXMLManager.GetItemColor(Define.COLOR_PANTS));
+		SetColorItem(Define.COLOR_HAIR, CXMLManager.GetItemColor(Define.COLOR_HAIR));
 		
 		Global.SetActiveRecursively(m_objOtherPlay, false);
 	}
