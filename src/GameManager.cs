@@ -609,15 +609,15 @@ public partial class GameManager : MonoBehaviour
 	private void ShadowPos(float fBallLen, float fBallHigh)
 	{
 		// 공과의 체크된 거리에 의해 색상 변경
-		if (fBallLen <= 40f && fBallLen >= 27f)
+		if (fBallLen <= Define.KICK_MAXDISTANCE && fBallLen >= Define.KICK_MINDISTANCE)
 		{
 			m_renderFootBallPos.sharedMaterial = m_matBallShadow[1];
 		}
-		else if (fBallLen <= 23f && fBallLen >= 13f)
+		else if (fBallLen <= Define.KNEE_MAXDISTANCE && fBallLen >= Define.KNEE_MINDISTANCE)
 		{
 			m_renderFootBallPos.sharedMaterial = m_matBallShadow[2];
 		}
-		else if (fBallLen <= 6f && fBallLen >= 0f)
+		else if (fBallLen <= Define.HEADING_MAXDISTANCE && fBallLen >= Define.HEADING_MINDISTANCE)
 		{
 			m_renderFootBallPos.sharedMaterial = m_matBallShadow[3];
 		}
@@ -1945,11 +1945,11 @@ public partial class GameManager : MonoBehaviour
 		fBallLen = (v3CalcBall - v3CalcChar).magnitude;
 		
 		int nType = -1;
-		if (fBallLen <= 40f && fBallLen >= 27f)
+		if (fBallLen <= Define.KICK_MAXDISTANCE && fBallLen >= Define.KICK_MINDISTANCE)
 		{
 			nType = 0;
 		}
-		else if (fBallLen <= 23f && fBallLen >= 13f)
+		else if (fBallLen <= Define.KNEE_MAXDISTANCE && fBallLen >= Define.KNEE_MINDISTANCE)
 		{
 			nType = 1;
 		}
