@@ -1172,8 +1172,8 @@ public partial class GameManager : MonoBehaviour
 		if (m_nActionKind == (int)CActionKind.ACTION_KICK_L || m_nActionKind == (int)CActionKind.ACTION_KICK_R)
 		{
 			// 거리에 의한 Condision
-			if (fBallLen >= 27f && fBallHigh <= 40f
-				&& fBallHigh >= -10f && v3CheckBallSpeed.y < 0)
+			if (fBallLen >= Define.KICK_MINDISTANCE && fBallHigh <= Define.KICK_MAXHIGH
+				&& fBallHigh >= Define.KICK_MINHIGH && v3CheckBallSpeed.y < 0)
 			{
 				isCollinder = false;
 			}
@@ -1182,8 +1182,8 @@ public partial class GameManager : MonoBehaviour
 		else if (m_nActionKind == (int)CActionKind.ACTION_KNEE_L || m_nActionKind == (int)CActionKind.ACTION_KNEE_R)
 		{
 			// 거리에 의한 Condision
-			if (fBallLen >= 13f && fBallHigh <= 55f
-				&& fBallHigh >= 15f && v3CheckBallSpeed.y < 0)
+			if (fBallLen >= Define.KNEE_MINDISTANCE && fBallHigh <= Define.KNEE_MAXHIGH
+				&& fBallHigh >= Define.KNEE_MINHIGH && v3CheckBallSpeed.y < 0)
 			{
 				isCollinder = false;
 			}
