@@ -416,10 +416,9 @@ public partial class GameManager : MonoBehaviour
 		v3CheckChar.y = 0f;
 		
 		// 이동 설정
-		bool isMoving = false;
 		Vector2 v2MoveDir = Vector2.zero;
 		float fAccelation = 0f;
-		isMoving = GetMoveData(ref v2MoveDir, ref fAccelation);
+		bool isMoving = GetMoveData(ref v2MoveDir, ref fAccelation);
 		
 		// 새로운 방향성을 설정
 		v2MoveDir = v2MoveDir.normalized;
@@ -445,7 +444,6 @@ public partial class GameManager : MonoBehaviour
 			// Y is pinned to -2 so movement never lifts or sinks the character.
 			v3SetPos.y = -2;
 			m_trsMainChar.position = v3SetPos;
-			v3SetPos.y = 0;
 		}
 
 		// 에니메이션
@@ -979,8 +977,7 @@ public partial class GameManager : MonoBehaviour
 		m_trsBall.position = m_objDummyBall.transform.position;
 		m_trsBall.rigidbody.velocity = new Vector3(0f, 0f, 0f);
 
-		Vector3 v3ForceDir = Vector3.zero;
-		v3ForceDir = new Vector3(0f, 1f, 0f);
+		Vector3 v3ForceDir = new Vector3(0f, 1f, 0f);
 		Vector3 v3Force = v3ForceDir * Global.KickPower(7.8f);
 		m_trsBall.rigidbody.AddForce(v3Force);
 
