@@ -1858,14 +1858,14 @@ public partial class GameManager : MonoBehaviour
 		m_clsUIManager.SetButtonInput(isMoveKeyLeft, isMoveKeyRight);
 		if (isMoveKeyLeft || isMoveKeyRight)
 		{
-			Vector2 v3Right = new Vector2(m_trsCharDummy.right.x, m_trsCharDummy.right.z);
+			Vector2 v2Right = new Vector2(m_trsCharDummy.right.x, m_trsCharDummy.right.z);
 			if (isMoveKeyLeft)
 			{
-				v2MoveDir = v3Right;
+				v2MoveDir = v2Right;
 			}
 			else
 			{
-				v2MoveDir = -v3Right;
+				v2MoveDir = -v2Right;
 			}
 			isCheckMove = true;
 		}
