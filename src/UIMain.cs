@@ -411,19 +411,19 @@ public class UIMain : MonoBehaviour
 		if(nNewPoint > nHighPoint)
 		{
 			TOUCH_STATE eTouchState = TOUCH_STATE.TS_NONE;
-			if(nOldPoint < 20 && nNewPoint >= 20 && nHighPoint < 20)
+			if(nOldPoint < Define.POINT_ROOKIE && nNewPoint >= Define.POINT_ROOKIE && nHighPoint < Define.POINT_ROOKIE)
 			{
 				eTouchState = TOUCH_STATE.TS_TEX0;
 			}
-			else if(nOldPoint < 50 && nNewPoint >= 50 && nHighPoint < 50)
+			else if(nOldPoint < Define.POINT_JUNI0R && nNewPoint >= Define.POINT_JUNI0R && nHighPoint < Define.POINT_JUNI0R)
 			{
 				eTouchState = TOUCH_STATE.TS_TEX1;
 			}
-			else if(nOldPoint < 100 && nNewPoint >= 100 && nHighPoint < 100)
+			else if(nOldPoint < Define.POINT_EXPERT && nNewPoint >= Define.POINT_EXPERT && nHighPoint < Define.POINT_EXPERT)
 			{
 				eTouchState = TOUCH_STATE.TS_TEX2;
 			}
-			else if(nOldPoint < 500 && nNewPoint >= 500 && nHighPoint < 500)
+			else if(nOldPoint < Define.POINT_MASTER && nNewPoint >= Define.POINT_MASTER && nHighPoint < Define.POINT_MASTER)
 			{
 				eTouchState = TOUCH_STATE.TS_TEX3;
 			}
