@@ -1733,9 +1733,9 @@ public class UIMain : MonoBehaviour
 			m_csSoundManager.PlaySound(Define.SOUND_NEWRECORD);
 
 			// Net
-			int nMathResult = CXMLManager.GetOptionData(Define.OPTION_SHOES_KIND);
-			int nItem = CXMLManager.GetOptionData(Define.OPTION_BALL_KIND);
-			NetManager._RecordReg((uint)nTotalPoint, (byte)nMathResult, (byte)nItem, CXMLManager.GetRegID());
+			int nShoesKind = CXMLManager.GetOptionData(Define.OPTION_SHOES_KIND);
+			int nBallKind = CXMLManager.GetOptionData(Define.OPTION_BALL_KIND);
+			NetManager._RecordReg((uint)nTotalPoint, (byte)nShoesKind, (byte)nBallKind, CXMLManager.GetRegID());
 
 			// Platform Setting
 			CXMLManager.SubmitScore((int)nTotalPoint);
