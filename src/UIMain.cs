@@ -1718,12 +1718,12 @@ public class UIMain : MonoBehaviour
 	// In GameManager Only
 	public void ResultDisplay(int[] nRecPoint)
 	{
-		int nInionCount = 0;
+		int nTextIndex = 0;
 		int nTotalPoint = 0;
-		foreach (int nInionPoint in nRecPoint)
+		foreach (int nPoint in nRecPoint)
 		{
-			nTotalPoint += nInionPoint;
-			m_sptResultText[nInionCount++].SetText(nInionPoint.ToString());
+			nTotalPoint += nPoint;
+			m_sptResultText[nTextIndex++].SetText(nPoint.ToString());
 		}
 		
 		int nOldPoint = CXMLManager.GetOptionData(Define.OPTION_LAST_SCORE);
