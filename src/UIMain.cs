@@ -1530,7 +1530,7 @@ public class UIMain : MonoBehaviour
 		SpriteText[] arrSpriteText = objUI.GetComponentsInChildren<SpriteText>(false);
 		foreach (SpriteText objSpriteText in arrSpriteText) 
 		{
-			Vector3 vUIPos = (Vector3)objSpriteText.GetBasePosition();
+			Vector3 vUIPos = objSpriteText.GetBasePosition();
 			vUIPos.x += fFrom;
 			objSpriteText.SetPosition(vUIPos);
 			
@@ -1583,7 +1583,7 @@ public class UIMain : MonoBehaviour
 		SpriteText[] arrSpriteText = m_objOnline.GetComponentsInChildren<SpriteText>(true);
 		foreach (SpriteText objSpriteText in arrSpriteText) 
 		{
-			Vector3 vUIPos = (Vector3)objSpriteText.GetBasePosition();
+			Vector3 vUIPos = objSpriteText.GetBasePosition();
 			objSpriteText.SetPosition(vUIPos);
 		}
 	}
@@ -1738,7 +1738,7 @@ public class UIMain : MonoBehaviour
 			NetManager._RecordReg((uint)nTotalPoint, (byte)nShoesKind, (byte)nBallKind, CXMLManager.GetRegID());
 
 			// Platform Setting
-			CXMLManager.SubmitScore((int)nTotalPoint);
+			CXMLManager.SubmitScore(nTotalPoint);
 
 			CXMLManager.RevealAchievement(nTotalPoint);
 			CXMLManager.IncrementAchievement(nTotalPoint);
@@ -1754,7 +1754,7 @@ public class UIMain : MonoBehaviour
 		}
 
 		m_sptResultText[5].SetText(nTotalPoint.ToString());
-		CXMLManager.SetOptionData(Define.OPTION_LAST_SCORE, (int)nTotalPoint);
+		CXMLManager.SetOptionData(Define.OPTION_LAST_SCORE, nTotalPoint);
 	}
 	
 	// In GameManager Only
