@@ -1689,8 +1689,8 @@ public class UIMain : MonoBehaviour
 			unitUI.SetPosition(v2UIPos);
 			
 			// 화면 고정
-			Vector2 v3ToPos = unitUI.GetBasePosition2();
-			unitUI.Move(v2UIPos, v3ToPos, 0.5f);
+			Vector2 v2ToPos = unitUI.GetBasePosition2();
+			unitUI.Move(v2UIPos, v2ToPos, 0.5f);
 		}
 		
 		yield return new WaitForSeconds(2.0f);
@@ -1702,9 +1702,9 @@ public class UIMain : MonoBehaviour
 				Vector2 v2UIPos = unitUI.GetBasePosition2();
 				unitUI.SetPosition(v2UIPos);
 				
-				Vector2 v3ToPos = unitUI.GetBasePosition2();
-				v3ToPos.x += 480.0f;
-				unitUI.Move(v2UIPos, v3ToPos, 0.5f);
+				Vector2 v2ToPos = unitUI.GetBasePosition2();
+				v2ToPos.x += 480.0f;
+				unitUI.Move(v2UIPos, v2ToPos, 0.5f);
 			}
 			
 			yield return new WaitForSeconds(0.5f);
