@@ -441,13 +441,13 @@ class CXMLManager
 		
 		switch (bItemKind)
 		{
-		case 0:
+		case Define.COLOR_SHIRTS:
 			nRGB = GetOptionData(Define.OPTION_TILT_ZERO_X_POS);
 			break;
-		case 1:
+		case Define.COLOR_PANTS:
 			nRGB = GetOptionData(Define.OPTION_TILT_ZERO_Y_POS);
 			break;
-		case 2:
+		case Define.COLOR_HAIR:
 			nRGB = GetOptionData(Define.OPTION_TILT_ZERO_Z_POS);
 			break;
 		}
@@ -469,13 +469,13 @@ class CXMLManager
 	
 		switch (bItemKind)
 		{
-		case 0:
+		case Define.COLOR_SHIRTS:
 			SetOptionData(Define.OPTION_TILT_ZERO_X_POS, nRGB);
 			break;
-		case 1:
+		case Define.COLOR_PANTS:
 			SetOptionData(Define.OPTION_TILT_ZERO_Y_POS, nRGB);
 			break;
-		case 2:
+		case Define.COLOR_HAIR:
 			SetOptionData(Define.OPTION_TILT_ZERO_Z_POS, nRGB);
 			break;
 		}
