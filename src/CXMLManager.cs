@@ -452,9 +452,9 @@ class CXMLManager
 			break;
 		}
 		
-		float fR = (float)((int)(nRGB / 1000000)) / 255;
-		float fG = (float)((int)(nRGB % 1000000 / 1000)) / 255;
-		float fB = (float)((int)(nRGB % 1000)) / 255;
+		float fR = (float)(nRGB / 1000000) / 255;
+		float fG = (float)(nRGB % 1000000 / 1000) / 255;
+		float fB = (float)(nRGB % 1000) / 255;
 
 		Color clrItem = new Color(fR, fG, fB, 1.0f);
 	
