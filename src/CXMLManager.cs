@@ -646,19 +646,19 @@ class CXMLManager
 	{
 		string	str = m_strAchieve_Level1;
 
-		if(nPoint < 20)
+		if(nPoint < Define.POINT_ROOKIE)
 		{
 			str = m_strAchieve_Level1;
 		}
-		else if(nPoint < 50)
+		else if(nPoint < Define.POINT_JUNI0R)
 		{
 			str = m_strAchieve_Level2;
 		}
-		else if(nPoint < 100)
+		else if(nPoint < Define.POINT_EXPERT)
 		{
 			str = m_strAchieve_Level3;
 		}
-		else if(nPoint < 500)
+		else if(nPoint < Define.POINT_MASTER)
 		{
 			str = m_strAchieve_Level4;
 		}
@@ -674,19 +674,19 @@ class CXMLManager
 	{
 		string	str = m_strAchieve_Level1;
 
-		if(nPoint < 20)
+		if(nPoint < Define.POINT_ROOKIE)
 		{
 			str = m_strAchieve_Level1;
 		}
-		else if(nPoint < 50)
+		else if(nPoint < Define.POINT_JUNI0R)
 		{
 			str = m_strAchieve_Level2;
 		}
-		else if(nPoint < 100)
+		else if(nPoint < Define.POINT_EXPERT)
 		{
 			str = m_strAchieve_Level3;
 		}
-		else if(nPoint < 500)
+		else if(nPoint < Define.POINT_MASTER)
 		{
 			str = m_strAchieve_Level4;
 		}
