@@ -239,7 +239,7 @@ class CXMLManager
 	
 	public static void SetOptionData(byte bOptionType, int nValue)
 	{
-		string szName = string.Empty;
+		string szName;
 		
 		switch(bOptionType)
 		{
@@ -403,9 +403,7 @@ class CXMLManager
 	
 	public static string GetIdentity()
 	{
-		string szIdentity = string.Empty;
-		szIdentity = m_clsOptionData.m_szIdentity;
-		return szIdentity;
+		return m_clsOptionData.m_szIdentity;
     }
     
     public static string GetPhoneIdentity()
@@ -420,19 +418,12 @@ class CXMLManager
 	
     public static string GetRegID()
     {
-		string szRegID = string.Empty;
-		szRegID = m_clsOptionData.m_szRegID;
-	
-		return szRegID;
+		return m_clsOptionData.m_szRegID;
     }
 	
 	public static uint GetNationCode()
 	{
-        uint nCode = (uint)Define.NATION_CODE_KR;
-        
-        nCode = AndroidManager.GetNationCode();
-        
-        return nCode;
+        return AndroidManager.GetNationCode();
 	}
 	
 	public static Color GetItemColor(byte bItemKind)
@@ -616,9 +607,7 @@ class CXMLManager
 	
 	public static bool IsSignedIn()
 	{
-		bool isResult = false;
-	
-        isResult = PlayGameServices.isSignedIn();
+		bool isResult = PlayGameServices.isSignedIn();
         
 		Define.DisplayLog("is signed in? " + isResult);
 		
@@ -644,7 +633,7 @@ class CXMLManager
 	
 	public static void RevealAchievement(int nPoint)
 	{
-		string	str = m_strAchieve_Level1;
+		string	str;
 
 		if(nPoint < Define.POINT_ROOKIE)
 		{
@@ -672,7 +661,7 @@ class CXMLManager
 
 	public static void IncrementAchievement(int nPoint)
 	{
-		string	str = m_strAchieve_Level1;
+		string	str;
 
 		if(nPoint < Define.POINT_ROOKIE)
 		{
