@@ -13,7 +13,7 @@ class CXMLManager
         (Application.platform == RuntimePlatform.Android) ? (Application.persistentDataPath + "/_BallData.dat") : (Application.dataPath + "/_BallData.dat");
 
 	public static int				m_nAppStoreKind = 0;
-	public static byte				m_bMyDevice = 0;
+	public static byte				m_bMyDevice = Define.DEVICE_ANDROID;
 	
 	//AdMob
 	public static string			m_strAdMobUnitID = "YOUR_ADMOB_UNIT_ID";
@@ -410,7 +410,7 @@ class CXMLManager
     {
         string szPhoneIdentity = string.Empty;
 		
-		if (m_bMyDevice == 0)
+		if (m_bMyDevice == Define.DEVICE_ANDROID)
 			szPhoneIdentity = AndroidManager.GetUniqueID();
         
         return szPhoneIdentity;
