@@ -116,7 +116,7 @@ class CInputManager : MonoBehaviour
 	/// </summary>
 	public Texture GetDeviceImage( byte bDeviceID )
 	{
-		if( bDeviceID == 0 )
+		if( bDeviceID == Define.DEVICE_ANDROID )
 			return m_texDevice[0];
 
 		return m_texDevice[1];
