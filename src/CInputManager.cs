@@ -63,7 +63,7 @@ class CInputManager : MonoBehaviour
 
 	public void CreateNationTexture()
 	{
-		int nNationCount = 100;
+		int nNationCount = Define.NATION_NUM;
 
 		int nWidthCount = 10;
 
@@ -98,7 +98,7 @@ class CInputManager : MonoBehaviour
 	{
 		Texture2D texFlag = null;
 
-		if( dwNationCode < (uint)100 )
+		if( dwNationCode < Define.NATION_NUM )
 		{
 			texFlag = m_texNation[dwNationCode];
 		}
