@@ -151,7 +151,7 @@ class CControllerUI : MonoBehaviour
 				{
 					if (m_objUIMove != ui)
 					{
-						ControllerTargetBall((CUIBase)ui);
+						ControllerTargetBall(ui);
 						is_control = true;
 					}
 				}
