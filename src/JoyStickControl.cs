@@ -38,7 +38,7 @@ public class JoyStickControl : MonoBehaviour
         {
             if (Global.IsActive(m_objJoystick))
             {
-                Vector2 vFingerPos = (Vector2)m_ubJoystick.GetPosition();
+                Vector2 vFingerPos = m_ubJoystick.GetPosition();
                 // Active stick glides back to base over 0.2; an inactive one is placed there at
                 // once.
                 m_ubJoystick.Move(vFingerPos, (Vector2)m_v3BasePos, 0.2f);
