@@ -96,7 +96,7 @@ class CInputManager : MonoBehaviour
 	/// </summary>
 	public static Texture2D GetNationFlag( uint dwNationCode )
 	{
-		Texture2D texFlag = null;
+		Texture2D texFlag;
 
 		if( dwNationCode < Define.NATION_NUM )
 		{
