@@ -8,7 +8,7 @@ using System.Collections;
 /// </summary>
 public class ConnectManager : MonoBehaviour
 {
-	public int		m_nConnectStep			= 1;	// 연결 단계
+	public int		m_nConnectStep			= Define.CONNECT_INIT;	// 연결 단계
 	public bool		m_isConnecting			= false;// 서버접속 중 여부
 	private bool	m_isAutoConnect			= true;	// 자동접속 여부
 	// 타이머
@@ -17,7 +17,7 @@ public class ConnectManager : MonoBehaviour
 	
 	public bool		m_isDirectConnect		= false;
 	// 기타
-	private int		m_nOldConnectStep		= 1;	// 이전 연결 단계
+	private int		m_nOldConnectStep		= Define.CONNECT_INIT;	// 이전 연결 단계
 	private bool	m_isProtectUser			= false;// 보호 사용자 여부
 	private bool	m_isSocketConnect		= false;
 	private bool	m_isWatingPacket		= false;
@@ -66,12 +66,12 @@ public class ConnectManager : MonoBehaviour
 		if (NetManager._IsNetworkOK())	{
 			m_isConnecting		= false;
 			m_isSocketConnect	= true;
-			m_nConnectStep		= 0;			// 로그인 중으로 넘어감
+			m_nConnectStep		= Define.CONNECT_OK;			// 로그인 중으로 넘어감
 			return;
 		}
 
 		m_isConnecting	= true;
-		m_nConnectStep	= 2;
+		m_nConnectStep	= Define.CONNECT_SOCKET;
 		// SetConnectStatus reschedules itself every 0.5 s while the step is 2, so it polls until
 		// ResultConnecting moves the step on.
 		SetConnectStatus();
@@ -100,14 +100,14 @@ public class ConnectManager : MonoBehaviour
 			if (dwSecond > 10)
 			{
 				m_isAutoConnect = false;
-				m_nConnectStep	= 5;
+				m_nConnectStep	= Define.CONNECT_LONGTIMEFAIL;
 				SetConnectStatus();
 				m_isConnecting = false;
 			}
 			else
 			{
 				m_isAutoConnect = true;
-				m_nConnectStep	= 10;			// 연결에 실패하면 다시 시도
+				m_nConnectStep	= Define.CONNECT_FAIL;			// 연결에 실패하면 다시 시도
 				SetConnectStatus();
 				m_isConnecting = false;
 			}
@@ -115,7 +115,7 @@ public class ConnectManager : MonoBehaviour
 		else
 		{
 			m_isAutoConnect		= true;
-			m_nConnectStep		= 6;			// 연결중
+			m_nConnectStep		= Define.CONNECT_WELCOME;			// 연결중
 			// From here SetConnectStatus counts the wait for WELCOME_ACK from the open, however
 			// long the connect took, and after 10 s with no packet it drops to step 10.
 			m_isWatingPacket	= true;
@@ -126,14 +126,14 @@ public class ConnectManager : MonoBehaviour
 	
 	// 로그인
 	private void Login() {
-		m_nConnectStep		= 3;
+		m_nConnectStep		= Define.CONNECT_LOGIN;
 		m_isWatingPacket	= true;
 		m_dateStartTime		= System.DateTime.Now;
 		NetManager._ConnectReq(1, CXMLManager.GetIdentity(), CXMLManager.GetPhoneIdentity(), CXMLManager.GetNationCode());
 	}
 	
 	private void LoadBasicData() {
-		m_nConnectStep		= 4;
+		m_nConnectStep		= Define.CONNECT_BASICDATA;
 		m_isWatingPacket	= true;
 		m_dateStartTime		= System.DateTime.Now;
 	}
@@ -145,21 +145,21 @@ public class ConnectManager : MonoBehaviour
 		Define.Log("ServerReceive = " + strData + "_" + m_nConnectStep);
 		
 		// 웰컴 메시지를 받았는가?
-		if (strData.Contains("WELCOME_ACK") && m_nConnectStep == 6)
+		if (strData.Contains("WELCOME_ACK") && m_nConnectStep == Define.CONNECT_WELCOME)
 		{
 			Login();
 		}
-		else if (strData.Contains("LOGIN_ACK") && m_nConnectStep == 3)
+		else if (strData.Contains("LOGIN_ACK") && m_nConnectStep == Define.CONNECT_LOGIN)
 		{	
 			string	strResult	= (string)arrData[1];
 			if (strResult.Contains("FALSE")) {
 				m_isWatingPacket	= false;
-				m_nConnectStep		= 10;			// 패킷이 없으면 재시도
+				m_nConnectStep		= Define.CONNECT_FAIL;			// 패킷이 없으면 재시도
 			}
 			else {
 				m_isWatingPacket	= false;
 				m_dateStartTime		= System.DateTime.Now;
-				m_nConnectStep		= 0;			// 로그인 성공
+				m_nConnectStep		= Define.CONNECT_OK;			// 로그인 성공
 			}
 		}
 	}
@@ -179,30 +179,30 @@ public class ConnectManager : MonoBehaviour
 			System.TimeSpan	csTimeSpan	= m_dateEndTime - m_dateStartTime;
 			uint	dwSecond			= (uint)csTimeSpan.TotalSeconds;
 			Define.Log("isWatingPacket = " + m_nConnectStep + " SpanSecond = " + dwSecond);
-			if (m_nConnectStep == 6)
+			if (m_nConnectStep == Define.CONNECT_WELCOME)
 			{	// 연결중
 				if (dwSecond > 10)
 				{
 					m_isWatingPacket = false;
-					m_nConnectStep = 10;		// 패킷이 없으면 재시도
+					m_nConnectStep = Define.CONNECT_FAIL;		// 패킷이 없으면 재시도
 				}
 			}
-			else if (m_nConnectStep == 3)
+			else if (m_nConnectStep == Define.CONNECT_LOGIN)
 			{	// 로그인
 				if (dwSecond > 10)
 				{
 					m_isWatingPacket = false;
-					m_nConnectStep = 10;		// 패킷이 없으면 재시도
+					m_nConnectStep = Define.CONNECT_FAIL;		// 패킷이 없으면 재시도
 				}
 			}
-			else if (m_nConnectStep == 4)
+			else if (m_nConnectStep == Define.CONNECT_BASICDATA)
 			{	// 데이터 로드
 				// A data load timeout still counts as a success, because login has already
 				// finished by this step.
 				if (dwSecond > 10)
 				{
 					m_isWatingPacket = false;
-					m_nConnectStep = 0;			// 로그인 성공
+					m_nConnectStep = Define.CONNECT_OK;			// 로그인 성공
 				}
 			}
 			// While a packet is awaited, the poll keeps going even if the switch below would stop
@@ -212,34 +212,34 @@ public class ConnectManager : MonoBehaviour
 		
 		switch(m_nConnectStep)
 		{
-		case 1 :	// 로그인 시작
+		case Define.CONNECT_INIT :	// 로그인 시작
 			bConnectContinue = true;
 			break;
-		case 2 :	// 서버연결 시도
+		case Define.CONNECT_SOCKET :	// 서버연결 시도
 			bConnectContinue = true;
 			break;
-		case 6 :	// 서버연결 시도
+		case Define.CONNECT_WELCOME :	// 서버연결 시도
 			bConnectContinue = true;
 			break;
-		case 5 :	// 서버연결 실패
+		case Define.CONNECT_LONGTIMEFAIL :	// 서버연결 실패
 			NetManager._ServerDisconnect();
 			bConnectContinue = false;
 			break;
-		case 0 :	// 서버연결 성공
+		case Define.CONNECT_OK :	// 서버연결 성공
 			bConnectContinue = false;
 			// EndConnect clears m_isConnecting after 1 s, and only then can AutoConnect start
 			// again.
 			Invoke("EndConnect", 1.0f);
 			break;
-		case 10 :	// 서버연결 실패
+		case Define.CONNECT_FAIL :	// 서버연결 실패
 			NetManager._ServerDisconnect();
 			bConnectContinue = false;
 			Invoke("EndConnect", 1.0f);
 			break;
-		case 3 :	// 로그인
+		case Define.CONNECT_LOGIN :	// 로그인
 			bConnectContinue = true;
 			break;
-		case 4 :	// 데이터 로드
+		case Define.CONNECT_BASICDATA :	// 데이터 로드
 			bConnectContinue = true;
 			break;
 		}
