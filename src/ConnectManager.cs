@@ -97,7 +97,7 @@ public class ConnectManager : MonoBehaviour
 				
 		if (!m_isSocketConnect)
 		{
-			if (dwSecond > 10)
+			if (dwSecond > Define.MAXTIME_AUTOCONNECT)
 			{
 				m_isAutoConnect = false;
 				m_nConnectStep	= Define.CONNECT_LONGTIMEFAIL;
@@ -181,7 +181,7 @@ public class ConnectManager : MonoBehaviour
 			Define.Log("isWatingPacket = " + m_nConnectStep + " SpanSecond = " + dwSecond);
 			if (m_nConnectStep == Define.CONNECT_WELCOME)
 			{	// 연결중
-				if (dwSecond > 10)
+				if (dwSecond > Define.MAXTIME_WAITPACKET)
 				{
 					m_isWatingPacket = false;
 					m_nConnectStep = Define.CONNECT_FAIL;		// 패킷이 없으면 재시도
@@ -189,7 +189,7 @@ public class ConnectManager : MonoBehaviour
 			}
 			else if (m_nConnectStep == Define.CONNECT_LOGIN)
 			{	// 로그인
-				if (dwSecond > 10)
+				if (dwSecond > Define.MAXTIME_WAITPACKET)
 				{
 					m_isWatingPacket = false;
 					m_nConnectStep = Define.CONNECT_FAIL;		// 패킷이 없으면 재시도
@@ -199,7 +199,7 @@ public class ConnectManager : MonoBehaviour
 			{	// 데이터 로드
 				// A data load timeout still counts as a success, because login has already
 				// finished by this step.
-				if (dwSecond > 10)
+				if (dwSecond > Define.MAXTIME_WAITPACKET)
 				{
 					m_isWatingPacket = false;
 					m_nConnectStep = Define.CONNECT_OK;			// 로그인 성공
