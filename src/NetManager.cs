@@ -132,25 +132,25 @@ public class NetManager : MonoBehaviour
 	{
 		switch(msg.GetID())
 		{
-		case (ushort)CMID.CS_BS_WELCOME_ACK:
+		case CMID.CS_BS_WELCOME_ACK:
 			m_NetRecv.OnCS_BS_WELCOME_ACK(msg);
 			break;
-		case (ushort)CMID.CS_FJ_CONNECT_ACK:
+		case CMID.CS_FJ_CONNECT_ACK:
 			m_NetRecv.OnCS_FJ_CONNECT_ACK(msg);
 			break;
-		case (ushort)CMID.CS_FJ_NETCHECK_ACK:
+		case CMID.CS_FJ_NETCHECK_ACK:
 			m_NetRecv.OnCS_FJ_NETCHECK_ACK(msg);
 			break;
-		case (ushort)CMID.CS_FJ_RECORDREG_ACK:
+		case CMID.CS_FJ_RECORDREG_ACK:
 			m_NetRecv.OnCS_FJ_RECORDREG_ACK(msg);
 			break;
-		case (ushort)CMID.CS_FJ_PAID_ACK:
+		case CMID.CS_FJ_PAID_ACK:
 			m_NetRecv.OnCS_FJ_PAID_ACK(msg);
 			break;
-		case (ushort)CMID.CS_FJ_REWARD_ACK:
+		case CMID.CS_FJ_REWARD_ACK:
 			m_NetRecv.OnCS_FJ_REWARD_ACK(msg);
 			break;
-		case (ushort)CMID.CS_FJ_RANK_ACK:
+		case CMID.CS_FJ_RANK_ACK:
 			m_NetRecv.OnCS_FJ_RANK_ACK(msg);
 			break;
 		}

@@ -49,7 +49,7 @@ namespace Network
 		public bool	SendCS_FJ_CONNECT_REQ(byte bConnectKind,string szIdentity,string szPhoneIdentity,uint dwNationCode)
 		{
 			PacketMsg	sendpacket	= new PacketMsg();
-			sendpacket.SetID((ushort)CMID.CS_FJ_CONNECT_REQ);
+			sendpacket.SetID(CMID.CS_FJ_CONNECT_REQ);
 			sendpacket.Write(bConnectKind);
 			sendpacket.Write(szIdentity);
 			sendpacket.Write(szPhoneIdentity);
@@ -67,7 +67,7 @@ namespace Network
 		public bool	SendCS_FJ_NETCHECK_REQ()
 		{
 			PacketMsg	sendpacket	= new PacketMsg();
-			sendpacket.SetID((ushort)CMID.CS_FJ_NETCHECK_REQ);
+			sendpacket.SetID(CMID.CS_FJ_NETCHECK_REQ);
 			
 			return SendMessage(sendpacket);
 		}
@@ -76,7 +76,7 @@ namespace Network
 		public bool SendCS_FJ_RECORDREG_REQ(uint dwPoint, byte bShoesKind, byte bBallKind, string strRegID)
 		{
 			PacketMsg	sendpacket	= new PacketMsg();
-			sendpacket.SetID((ushort)CMID.CS_FJ_RECORDREG_REQ);
+			sendpacket.SetID(CMID.CS_FJ_RECORDREG_REQ);
 			sendpacket.Write(dwPoint);
 			sendpacket.Write(bShoesKind);
 			sendpacket.Write(bBallKind);
@@ -89,7 +89,7 @@ namespace Network
 		public bool SendCS_FJ_RANK_REQ(uint dwPoint, byte bShoesKind, byte bBallKind, string strRegID)
 		{
 			PacketMsg	sendpacket	= new PacketMsg();
-			sendpacket.SetID((ushort)CMID.CS_FJ_RANK_REQ);
+			sendpacket.SetID(CMID.CS_FJ_RANK_REQ);
 			sendpacket.Write(dwPoint);
 			sendpacket.Write(bShoesKind);
 			sendpacket.Write(bBallKind);
@@ -101,7 +101,7 @@ namespace Network
 		public bool	SendCS_FJ_PAID_REQ(int nAppStore,int nResult,int nBuyPoint,string strMessage)
 		{
 			PacketMsg	sendpacket	= new PacketMsg();
-			sendpacket.SetID((ushort)CMID.CS_FJ_PAID_REQ);
+			sendpacket.SetID(CMID.CS_FJ_PAID_REQ);
 			sendpacket.Write(nAppStore);
 			sendpacket.Write(nResult);
 			sendpacket.Write(nBuyPoint);
