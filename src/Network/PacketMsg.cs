@@ -47,14 +47,12 @@ namespace Network{
 
         public ushort GetID()
         {
-            ushort uID = BitConverter.ToUInt16(m_buf, 3);
-            return uID;
+            return BitConverter.ToUInt16(m_buf, 3);
         }
 
         public byte IsEncryptMsg()
         {
-            byte bEncrypt = (byte)BitConverter.ToChar(m_buf, 2);
-            return bEncrypt;
+            return (byte)BitConverter.ToChar(m_buf, 2);
         }
 
         public void SetIsEncrypt(byte bEncrypt)
