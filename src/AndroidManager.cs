@@ -202,8 +202,7 @@ public class AndroidManager
 		
 		// The stored value is unboxed as int before the cast to uint, so table values must be
 		// boxed ints or the unbox throws.
-		uint	nNationCode	= (uint)(m_mapNationCode.ContainsKey(m_szNationCode) ? (int)m_mapNationCode[m_szNationCode] : Define.NATION_CODE_UN);
-		return nNationCode;
+		return (uint)(m_mapNationCode.ContainsKey(m_szNationCode) ? (int)m_mapNationCode[m_szNationCode] : Define.NATION_CODE_UN);
 	}
 	public static bool m_isInAppInit = false;
 	public static bool m_isBillingEnable = false;
