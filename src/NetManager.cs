@@ -20,8 +20,8 @@ public class NetManager : MonoBehaviour
 	/// Server addresses and ports are indexed by m_bConnectSeq, which rotates through all
 	/// MAX_SERVER_NUM entries.
 	/// </summary>
-	public static string[]		m_szIPAddress		= new string[(int)Define.MAX_SERVER_NUM];
-	public static int[]			m_nPort				= new int[(int)Define.MAX_SERVER_NUM];
+	public static string[]		m_szIPAddress		= new string[Define.MAX_SERVER_NUM];
+	public static int[]			m_nPort				= new int[Define.MAX_SERVER_NUM];
 	public static byte[]		m_baRecvBuf			= new byte[65535];
 	
 	////////////////////////////////////////////////////////////////////////////////////////////////////
@@ -56,7 +56,7 @@ public class NetManager : MonoBehaviour
 		DataClear();
 		UnityEngine.Random.seed = System.Environment.TickCount & System.Int32.MaxValue;
 		// Starts at a random server so clients spread their first connection across the servers.
-		m_bConnectSeq			= (byte)UnityEngine.Random.Range(0, (int)Define.MAX_SERVER_NUM);
+		m_bConnectSeq			= (byte)UnityEngine.Random.Range(0, Define.MAX_SERVER_NUM);
 		
 		m_szIPAddress[0]		= "203.0.113.10";
 		m_szIPAddress[1]		= "203.0.113.10";
@@ -405,7 +405,7 @@ public class NetManager : MonoBehaviour
 		if (0 < m_dwRead && m_dwRead < m_dwRecvBuffer) {
 			// Moves the leftover bytes to the front, e.g. with 150 read and a 100 byte message,
 			// bytes 100..149 move to 0..49 and m_dwRead becomes 50.
-			Buffer.BlockCopy(m_baRecvBuf, (int)wMsgSize, m_baRecvBuf, 0, (int)m_dwRead);
+			Buffer.BlockCopy(m_baRecvBuf, wMsgSize, m_baRecvBuf, 0, (int)m_dwRead);
 			Buffer.BlockCopy(m_baRecvBuf, 0, m_pBuf, 0, (m_dwRead > 4096) ? 4096 : (int)m_dwRead);
 		}
 	}
