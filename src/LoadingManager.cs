@@ -180,7 +180,7 @@ class LoadingManager : MonoBehaviour
     static public uint MAKEDWORD(ushort wHiWord, ushort wLoWord)
     {
         // Packs two 16-bit values into one: MAKEDWORD(0x0001, 0x0002) gives 0x00010002.
-        return (uint)(((uint)wHiWord << 16) | ((uint)wLoWord & 0xFFFF));
+        return ((uint)wHiWord << 16) | ((uint)wLoWord & 0xFFFF);
     }
 
     static public ushort HIWORD(uint dwData)
