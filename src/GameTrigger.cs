@@ -17,15 +17,15 @@ class GameTrigger : MonoBehaviour
 
         if (col.name.Contains("Kick"))
         {
-            m_objGameManager.BodyContact(col.name, (col.name.Contains("LKick")) ? 2 : 1);
+            m_objGameManager.BodyContact(col.name, (col.name.Contains("LKick")) ? Define.ACTION_LKICK : Define.ACTION_RKICK);
         }
         else if (col.name.Contains("Knee"))
         {
-            m_objGameManager.BodyContact(col.name, (col.name.Contains("LKnee")) ? 4 : 3);
+            m_objGameManager.BodyContact(col.name, (col.name.Contains("LKnee")) ? Define.ACTION_LKNEE : Define.ACTION_RKNEE);
         }
         else if (col.name.Contains("Head"))
         {
-            m_objGameManager.BodyContact(col.name, 5);
+            m_objGameManager.BodyContact(col.name, Define.ACTION_HEADING);
         }
         else  if (col.name.Contains("Ground"))
         {
