@@ -299,9 +299,9 @@ internal class Global
     {             
         // The int packs colour as decimal RRRGGGBBB, each part 0 to 255. For example, 255128000
         // gives red 255, green 128 and blue 0. Alpha is always 1.
-        float nRed = ((int)(nColor / 1000000)) / 255.0f;
-        float nGreen = (((int)(nColor % 1000000)) / 1000) / 255.0f;
-        float nBlue = (((int)(nColor % 1000))) / 255.0f;
+        float nRed = (nColor / 1000000) / 255.0f;
+        float nGreen = ((nColor % 1000000) / 1000) / 255.0f;
+        float nBlue = (nColor % 1000) / 255.0f;
 
         Color v4Color = new Color(nRed, nGreen, nBlue, 1.0f);
 
