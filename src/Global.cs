@@ -299,11 +299,11 @@ internal class Global
     {             
         // The int packs colour as decimal RRRGGGBBB, each part 0 to 255. For example, 255128000
         // gives red 255, green 128 and blue 0. Alpha is always 1.
-        float nRed = (nColor / 1000000) / 255.0f;
-        float nGreen = ((nColor % 1000000) / 1000) / 255.0f;
-        float nBlue = (nColor % 1000) / 255.0f;
+        float fRed = (nColor / 1000000) / 255.0f;
+        float fGreen = ((nColor % 1000000) / 1000) / 255.0f;
+        float fBlue = (nColor % 1000) / 255.0f;
 
-        Color v4Color = new Color(nRed, nGreen, nBlue, 1.0f);
+        Color v4Color = new Color(fRed, fGreen, fBlue, 1.0f);
 
         return v4Color;
     }     
