@@ -12,8 +12,6 @@ internal class Global
             return "000.00";
         }
 
-        string StringValue = string.Empty;
-
         string szNum = fSpeed.ToString(CultureInfo.InvariantCulture);
         string[] buf = szNum.Split('.');
         if (buf.Length == 1)
@@ -46,9 +44,7 @@ internal class Global
             }
         }
 
-        StringValue = temp1 + "." + temp2;
-
-        return StringValue;
+        return temp1 + "." + temp2;
     }
 
     public static string ParseTimeToString(float fTime, bool isTrue)
@@ -144,9 +140,7 @@ internal class Global
             }      
         }
 
-        string StringValue = strSeconds + strMilliseconds;      
-
-        return StringValue;
+        return strSeconds + strMilliseconds;
     }  
 
     public static string ParseAngleToString(float fAngel)
@@ -155,8 +149,6 @@ internal class Global
         {
             return "00.00";
         }
-
-        string StringValue = string.Empty;
 
         string szNum = fAngel.ToString(CultureInfo.InvariantCulture);
         string[] buf = szNum.Split('.');
@@ -194,9 +186,7 @@ internal class Global
             temp1 = "0" + temp1;
         }
 
-        StringValue = temp1 + "."+ temp2;
-
-        return StringValue;
+        return temp1 + "."+ temp2;
     }
 
     //  radian To degree
@@ -303,8 +293,6 @@ internal class Global
         float fGreen = ((nColor % 1000000) / 1000) / 255.0f;
         float fBlue = (nColor % 1000) / 255.0f;
 
-        Color v4Color = new Color(fRed, fGreen, fBlue, 1.0f);
-
-        return v4Color;
+        return new Color(fRed, fGreen, fBlue, 1.0f);
     }     
 }
