@@ -47,7 +47,7 @@ internal class Global
         return temp1 + "." + temp2;
     }
 
-    public static string ParseTimeToString(float fTime, bool isTrue)
+    public static string ParseTimeToString(float fTime, bool isExact)
     {
         //  put time
         int nMilliseconds = System.Convert.ToInt32(fTime*1000.0f); 
@@ -89,7 +89,7 @@ internal class Global
         }
            
         //  milliseconds
-        if (!isTrue)
+        if (!isExact)
         {
             if (strMilliseconds.Length > 2)
             {
@@ -111,13 +111,13 @@ internal class Global
                 }
             }
 
-            // With isTrue false, two real millisecond digits are kept and a random digit from 0 to
+            // With isExact false, two real millisecond digits are kept and a random digit from 0 to
             // 8 is added as the third, so the text stays three places wide.
             strMilliseconds = strMilliseconds + (Random.Range(0, 9)).ToString();     
         }
         else
         {
-            // With isTrue set, milliseconds are left-padded to three digits, so 5 ms shows as
+            // With isExact set, milliseconds are left-padded to three digits, so 5 ms shows as
             // "005".
             if (strMilliseconds.Length > 3)
             {
