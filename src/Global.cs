@@ -58,7 +58,7 @@ internal class Global
         string strMilliseconds = (nMilliseconds % 1000).ToString("000");
 
         //  decide minute
-        int Minute = System.Convert.ToInt32(strSeconds);
+        int Minute;
         int nSeconds = System.Convert.ToInt32(strSeconds);
         if (nSeconds >= 60)
         {
@@ -242,7 +242,7 @@ internal class Global
         // angle is how far the source must turn.
         Quaternion quatTmp = Quaternion.FromToRotation(v3SrcDir, vTar);
 
-        Vector3 v3Axis = Vector3.zero;
+        Vector3 v3Axis;
         quatTmp.ToAngleAxis(out fAngle, out v3Axis);
         if (v3Axis.z < 0)
         {
@@ -257,7 +257,6 @@ internal class Global
 
         Quaternion quatTmp = Quaternion.FromToRotation(v3SrcDir, vTar);
 
-        v3Axis = Vector3.zero;
         quatTmp.ToAngleAxis(out fAngle, out v3Axis);
     }
 
