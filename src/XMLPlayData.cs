@@ -200,9 +200,7 @@ class XMLPlayData
     public static ArrayList LoadFileData(uint dwLoadKind)
     {
         // File Load
-        string strPath = string.Empty;
-
-        strPath = PathForDocumentsFile("_Play_" + dwLoadKind.ToString());
+        string strPath = PathForDocumentsFile("_Play_" + dwLoadKind.ToString());
 
         if (dwLoadKind > 0)
         {
