@@ -345,7 +345,7 @@ public class CSoundManager : MonoBehaviour
 		{
 			m_alPlaySound.Clear();
 			
-			AudioSource[]	aSounds = m_Sound.GetComponentsInChildren<AudioSource>() as AudioSource[];
+			AudioSource[]	aSounds = m_Sound.GetComponentsInChildren<AudioSource>();
 			foreach(AudioSource sData in aSounds)
 			{
 				if(sData.loop && sData.isPlaying)
