@@ -232,7 +232,7 @@ public class CSoundManager : MonoBehaviour
 		if(!m_isSound_On)
 			return;
 
-		bool	bIs	= false;
+		bool	isFound	= false;
 
 		AudioSource[]	aSounds = m_Sound.GetComponentsInChildren<AudioSource>();
 		foreach(AudioSource sData in aSounds)
@@ -245,7 +245,7 @@ public class CSoundManager : MonoBehaviour
 					sData.Play();
 				}
 
-				bIs	= true;
+				isFound	= true;
 			}
 			else
 			{
@@ -255,7 +255,7 @@ public class CSoundManager : MonoBehaviour
 			}
 		}
 
-		if(!bIs && aSounds.Length > 0)
+		if(!isFound && aSounds.Length > 0)
 		{
 			aSounds[0].clip	= m_vecSound[bSound];
 			aSounds[0].loop	= true;
