@@ -67,8 +67,8 @@ public class CameraControl : MonoBehaviour
             Vector3 v3CharPosDummyPos = this.m_trsCharDummy.position;
             Vector3 v3CharPosDummyDir = this.m_trsCharDummy.up.normalized * m_fCamHeightLen + this.m_trsCharDummy.forward.normalized * m_fCamBackLen;
 
-            Vector3 v3CamCharDir1 = v3CharPosDummyPos + v3CharPosDummyDir.normalized * m_fCamDistance;
-            Vector3 v3NewCamDir = v3CamCharDir1 - this.transform.position;
+            Vector3 v3CamTargetPos = v3CharPosDummyPos + v3CharPosDummyDir.normalized * m_fCamDistance;
+            Vector3 v3NewCamDir = v3CamTargetPos - this.transform.position;
 
             Interpolate.EaseType easeType;
             easeType = Interpolate.EaseType.EaseOutCirc;
