@@ -40,13 +40,13 @@ class CXMLManager
 		AndroidManager.CreateNationCode();
 		LoadXMLData(m_szBasicFilePath);
 	
-		if (GetOptionData(Define.OPTION_TILT_ZERO_X_POS) == 0 &&
-			GetOptionData(Define.OPTION_TILT_ZERO_Y_POS) == 0 &&
-			GetOptionData(Define.OPTION_TILT_ZERO_Z_POS) == 3000)
+		if (GetOptionData(Define.OPTIONTYPE_COLORSHIRTS) == 0 &&
+			GetOptionData(Define.OPTIONTYPE_COLORPANTS) == 0 &&
+			GetOptionData(Define.OPTIONTYPE_COLORHAIR) == 3000)
 		{
-			SetOptionData(Define.OPTION_TILT_ZERO_X_POS, 159000000);
-			SetOptionData(Define.OPTION_TILT_ZERO_Y_POS, 14000070);
-			SetOptionData(Define.OPTION_TILT_ZERO_Z_POS, 6006006);
+			SetOptionData(Define.OPTIONTYPE_COLORSHIRTS, 159000000);
+			SetOptionData(Define.OPTIONTYPE_COLORPANTS, 14000070);
+			SetOptionData(Define.OPTIONTYPE_COLORHAIR, 6006006);
 		}
     }
 	
@@ -243,31 +243,31 @@ class CXMLManager
 		
 		switch(bOptionType)
 		{
-		case Define.OPTION_INFO_CHANGE:
+		case Define.OPTIONTYPE_IDCHANGE:
 			szName = "nIDChange";
 			m_clsOptionData.m_nIDChange = nValue;
 			break;
-		case Define.OPTION_BGM:
+		case Define.OPTIONTYPE_BGM:
 			szName = "nBGM";
 			m_clsOptionData.m_nBGM = nValue;
 			break;
-		case Define.OPTION_EFFECT:
+		case Define.OPTIONTYPE_EFFECT:
 			szName = "nEffect";
 			m_clsOptionData.m_nEffect = nValue;
 			break;
-		case Define.OPTION_GUIDE:
+		case Define.OPTIONTYPE_GUIDE:
 			szName = "nGuide";
 			m_clsOptionData.m_nGuide = nValue;
 			break;
-		case Define.OPTION_CAMERA_MODE:
+		case Define.OPTIONTYPE_CAMERAMODE:
 			szName = "nCameraMode";
 			m_clsOptionData.m_nCameraMode = nValue;
 			break;
-		case Define.OPTION_CONTROL:
+		case Define.OPTIONTYPE_CONTROL:
 			szName = "nControl";
 			m_clsOptionData.m_nControl = nValue;
 			break;
-		case Define.OPTION_LAST_SCORE:
+		case Define.OPTIONTYPE_POINT:
 			szName = "nPoint";
 		
 			if (m_clsOptionData.m_nPoint > nValue)
@@ -279,27 +279,27 @@ class CXMLManager
 			szName = "nLockShop";
 			m_clsOptionData.m_nLockShop = nValue;
 			break;
-		case Define.OPTION_SHOES_KIND:
+		case Define.OPTIONTYPE_SHOESKIND:
 			szName = "nShoesKind";
 			m_clsOptionData.m_nShoesKind = nValue;
 			break;
-		case Define.OPTION_BALL_KIND:
+		case Define.OPTIONTYPE_BALLKIND:
 			szName = "nBallKind";
 			m_clsOptionData.m_nBallKind = nValue;
 			break;
-		case Define.OPTION_TILT_AXIS:
+		case Define.OPTIONTYPE_TILTAXIS:
 			szName = "nTiltAxis";
 			m_clsOptionData.m_nTiltAxis = nValue;
 			break;
-		case Define.OPTION_TILT_ZERO_X_POS:
+		case Define.OPTIONTYPE_COLORSHIRTS:
 			szName = "nTiltZeroX";
 			m_clsOptionData.m_nTiltZeroX = nValue;
 			break;
-		case Define.OPTION_TILT_ZERO_Y_POS:
+		case Define.OPTIONTYPE_COLORPANTS:
 			szName = "nTiltZeroY";
 			m_clsOptionData.m_nTiltZeroY = nValue;
 			break;
-		case Define.OPTION_TILT_ZERO_Z_POS:
+		case Define.OPTIONTYPE_COLORHAIR:
 			szName = "nTiltZeroZ";
 			m_clsOptionData.m_nTiltZeroZ = nValue;
 			break;
@@ -320,46 +320,46 @@ class CXMLManager
 		
 		switch(bOptionType)
 		{
-		case Define.OPTION_INFO_CHANGE:
+		case Define.OPTIONTYPE_IDCHANGE:
 			nValue = m_clsOptionData.m_nIDChange;
 			break;
-		case Define.OPTION_BGM:
+		case Define.OPTIONTYPE_BGM:
 			nValue = m_clsOptionData.m_nBGM;
 			break;
-		case Define.OPTION_EFFECT:
+		case Define.OPTIONTYPE_EFFECT:
 			nValue = m_clsOptionData.m_nEffect;
 			break;
-		case Define.OPTION_GUIDE:
+		case Define.OPTIONTYPE_GUIDE:
 			nValue = m_clsOptionData.m_nGuide;
 			break;
-		case Define.OPTION_CAMERA_MODE:
+		case Define.OPTIONTYPE_CAMERAMODE:
 			nValue = m_clsOptionData.m_nCameraMode;
 			break;
-		case Define.OPTION_CONTROL:
+		case Define.OPTIONTYPE_CONTROL:
 			nValue = m_clsOptionData.m_nControl;
 			break;
-		case Define.OPTION_LAST_SCORE:
+		case Define.OPTIONTYPE_POINT:
 			nValue = m_clsOptionData.m_nPoint;
 			break;
 		case Define.OPTION_BALL_INFO_LOCK:
 			nValue = m_clsOptionData.m_nLockShop;
 			break;
-		case Define.OPTION_SHOES_KIND:
+		case Define.OPTIONTYPE_SHOESKIND:
 			nValue = m_clsOptionData.m_nShoesKind;
 			break;
-		case Define.OPTION_BALL_KIND:
+		case Define.OPTIONTYPE_BALLKIND:
 			nValue = m_clsOptionData.m_nBallKind;
 			break;
-		case Define.OPTION_TILT_AXIS:
+		case Define.OPTIONTYPE_TILTAXIS:
 			nValue = m_clsOptionData.m_nTiltAxis;
 			break;
-		case Define.OPTION_TILT_ZERO_X_POS:
+		case Define.OPTIONTYPE_COLORSHIRTS:
 			nValue = m_clsOptionData.m_nTiltZeroX;
 			break;
-		case Define.OPTION_TILT_ZERO_Y_POS:
+		case Define.OPTIONTYPE_COLORPANTS:
 			nValue = m_clsOptionData.m_nTiltZeroY;
 			break;
-		case Define.OPTION_TILT_ZERO_Z_POS:
+		case Define.OPTIONTYPE_COLORHAIR:
 			nValue = m_clsOptionData.m_nTiltZeroZ;
 			break;
 		}
@@ -433,13 +433,13 @@ class CXMLManager
 		switch (bItemKind)
 		{
 		case Define.COLOR_SHIRTS:
-			nRGB = GetOptionData(Define.OPTION_TILT_ZERO_X_POS);
+			nRGB = GetOptionData(Define.OPTIONTYPE_COLORSHIRTS);
 			break;
 		case Define.COLOR_PANTS:
-			nRGB = GetOptionData(Define.OPTION_TILT_ZERO_Y_POS);
+			nRGB = GetOptionData(Define.OPTIONTYPE_COLORPANTS);
 			break;
 		case Define.COLOR_HAIR:
-			nRGB = GetOptionData(Define.OPTION_TILT_ZERO_Z_POS);
+			nRGB = GetOptionData(Define.OPTIONTYPE_COLORHAIR);
 			break;
 		}
 		
@@ -461,13 +461,13 @@ class CXMLManager
 		switch (bItemKind)
 		{
 		case Define.COLOR_SHIRTS:
-			SetOptionData(Define.OPTION_TILT_ZERO_X_POS, nRGB);
+			SetOptionData(Define.OPTIONTYPE_COLORSHIRTS, nRGB);
 			break;
 		case Define.COLOR_PANTS:
-			SetOptionData(Define.OPTION_TILT_ZERO_Y_POS, nRGB);
+			SetOptionData(Define.OPTIONTYPE_COLORPANTS, nRGB);
 			break;
 		case Define.COLOR_HAIR:
-			SetOptionData(Define.OPTION_TILT_ZERO_Z_POS, nRGB);
+			SetOptionData(Define.OPTIONTYPE_COLORHAIR, nRGB);
 			break;
 		}
 	}
@@ -523,8 +523,8 @@ class CXMLManager
 	{
 		SetOptionData(Define.OPTION_BALL_INFO_LOCK, 1);
 		
-		SetOptionData(Define.OPTION_SHOES_KIND, 0);
-		SetOptionData(Define.OPTION_BALL_KIND, 0);
+		SetOptionData(Define.OPTIONTYPE_SHOESKIND, 0);
+		SetOptionData(Define.OPTIONTYPE_BALLKIND, 0);
 		
 		GameObject gameObj = GameObject.Find("Main");
 		if (gameObj != null)

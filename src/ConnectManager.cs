@@ -297,8 +297,8 @@ public class ConnectManager : MonoBehaviour
 		Define.Log("OnRegID = " + strValue + " Point = " + dwRank);
 	
 		CXMLManager.SetRegID(strValue);
-		CXMLManager.SetOptionData(Define.OPTION_INFO_CHANGE, 1);
-		CXMLManager.SetOptionData(Define.OPTION_LAST_SCORE, dwRank);
+		CXMLManager.SetOptionData(Define.OPTIONTYPE_IDCHANGE, 1);
+		CXMLManager.SetOptionData(Define.OPTIONTYPE_POINT, dwRank);
 		// Asks for a fresh ranking right after the record is stored, using the saved point total.
 		NetManager._RankReq((uint)CXMLManager.m_clsOptionData.m_nPoint, 0, 0, CXMLManager.GetRegID());
 	}

@@ -50,20 +50,20 @@ class Define
     public const float  GYRO_VERTDOWNMINVALUE   = 9.0f;
     
     public const byte   OPTIONTYPE_NONE         = 0;
-    public const byte   OPTION_BGM          = 1;
-    public const byte   OPTION_EFFECT       = 2;
-    public const byte   OPTION_GUIDE        = 3;
-    public const byte   OPTION_CAMERA_MODE   = 4;
-    public const byte   OPTION_CONTROL      = 5;
-    public const byte   OPTION_LAST_SCORE        = 6;
+    public const byte   OPTIONTYPE_BGM          = 1;
+    public const byte   OPTIONTYPE_EFFECT       = 2;
+    public const byte   OPTIONTYPE_GUIDE        = 3;
+    public const byte   OPTIONTYPE_CAMERAMODE   = 4;
+    public const byte   OPTIONTYPE_CONTROL      = 5;
+    public const byte   OPTIONTYPE_POINT        = 6;
     public const byte   OPTION_BALL_INFO_LOCK     = 7;
-    public const byte   OPTION_SHOES_KIND    = 8;
-    public const byte   OPTION_BALL_KIND     = 9;
-	public const byte	OPTION_TILT_AXIS		= 10;
-    public const byte   OPTION_TILT_ZERO_X_POS  = 11;
-    public const byte   OPTION_TILT_ZERO_Y_POS  = 12;
-    public const byte   OPTION_TILT_ZERO_Z_POS   = 13;
-    public const byte   OPTION_INFO_CHANGE     = 14;
+    public const byte   OPTIONTYPE_SHOESKIND    = 8;
+    public const byte   OPTIONTYPE_BALLKIND     = 9;
+	public const byte	OPTIONTYPE_TILTAXIS		= 10;
+    public const byte   OPTIONTYPE_COLORSHIRTS  = 11;
+    public const byte   OPTIONTYPE_COLORPANTS   = 12;
+    public const byte   OPTIONTYPE_COLORHAIR    = 13;
+    public const byte   OPTIONTYPE_IDCHANGE     = 14;
 
     public const byte   CONNECTSTEP_CONNECT1    = 0;
     public const byte   CONNECTSTEP_CONNECT2    = 1;

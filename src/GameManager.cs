@@ -179,10 +179,10 @@ public partial class GameManager : MonoBehaviour
 		CameraModeChange();	// 카메라 설정
 		// Option slots used here and below: 3 guide, 4 camera mode, 5 move speed, 8 shoes, 9 ball
 		// kind, 10 tutorial done (0 means not yet).
-		int nShoesKind = CXMLManager.GetOptionData(Define.OPTION_SHOES_KIND);	// 신발 설정
+		int nShoesKind = CXMLManager.GetOptionData(Define.OPTIONTYPE_SHOESKIND);	// 신발 설정
 		ShoesChange(nShoesKind);
 
-		int nFootBallKind = CXMLManager.GetOptionData(Define.OPTION_BALL_KIND);	// 서브사커 설정
+		int nFootBallKind = CXMLManager.GetOptionData(Define.OPTIONTYPE_BALLKIND);	// 서브사커 설정
 		BallChange(nFootBallKind);
 		m_clsUIManager.Init();
 		m_clsUIManager.SetGameManager(this);
@@ -1324,7 +1324,7 @@ public partial class GameManager : MonoBehaviour
 	// 카메라 모드 조정
 	public void CameraModeChange()
 	{
-		int nCameraMode = CXMLManager.GetOptionData(Define.OPTION_CAMERA_MODE);
+		int nCameraMode = CXMLManager.GetOptionData(Define.OPTIONTYPE_CAMERAMODE);
 		
 		// 카메라 focus position과 기준 카메라 거리 값 셋팅
 		float fCamFocusPoint = 60.0f;
@@ -1355,7 +1355,7 @@ public partial class GameManager : MonoBehaviour
 	// 가이드 설정
 	public void SetGuide()
 	{
-		int nType = CXMLManager.GetOptionData(Define.OPTION_GUIDE);
+		int nType = CXMLManager.GetOptionData(Define.OPTIONTYPE_GUIDE);
 		m_isBallEffect = (nType == 0 ? false : true);
 	}
 	
@@ -1872,7 +1872,7 @@ public partial class GameManager : MonoBehaviour
 		v2MoveDir = v2MoveDir.normalized;
 		
 		// Option의 입력값 가져옴
-		int nOptionMove = CXMLManager.GetOptionData(Define.OPTION_CONTROL);
+		int nOptionMove = CXMLManager.GetOptionData(Define.OPTIONTYPE_CONTROL);
 		float fTimer = 1f;
 		switch (nOptionMove)
 		{

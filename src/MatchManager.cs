@@ -220,7 +220,7 @@ public static class MatchManager
 
             // Field order is id, reg id, nation code, then option data 9, 8, 11, 12, 13;
             // _RecvStart reads index 2 as the nation code and 3 to 7 as the five colors.
-            string sendData = MESID_STARTPLAY + "@" + CXMLManager.GetRegID() + "@" + CXMLManager.GetNationCode().ToString() + "@" + CXMLManager.GetOptionData(Define.OPTION_BALL_KIND).ToString() + "@" + CXMLManager.GetOptionData(Define.OPTION_SHOES_KIND).ToString() + "@" + CXMLManager.GetOptionData(11).ToString() + "@" + CXMLManager.GetOptionData(12).ToString() + "@" + CXMLManager.GetOptionData(13).ToString();
+            string sendData = MESID_STARTPLAY + "@" + CXMLManager.GetRegID() + "@" + CXMLManager.GetNationCode().ToString() + "@" + CXMLManager.GetOptionData(Define.OPTIONTYPE_BALLKIND).ToString() + "@" + CXMLManager.GetOptionData(Define.OPTIONTYPE_SHOESKIND).ToString() + "@" + CXMLManager.GetOptionData(Define.OPTIONTYPE_COLORSHIRTS).ToString() + "@" + CXMLManager.GetOptionData(Define.OPTIONTYPE_COLORPANTS).ToString() + "@" + CXMLManager.GetOptionData(Define.OPTIONTYPE_COLORHAIR).ToString();
             
             SendMessage(sendData);
 

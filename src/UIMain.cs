@@ -406,7 +406,7 @@ public class UIMain : MonoBehaviour
 	// Game
 	public void AchiveEffect(int nOldPoint, int nNewPoint)
 	{
-		int nHighPoint = CXMLManager.GetOptionData(Define.OPTION_LAST_SCORE);
+		int nHighPoint = CXMLManager.GetOptionData(Define.OPTIONTYPE_POINT);
 
 		if(nNewPoint > nHighPoint)
 		{
@@ -432,7 +432,7 @@ public class UIMain : MonoBehaviour
 
 			if(eTouchState != TOUCH_STATE.TS_NONE)
 			{
-				CXMLManager.SetOptionData(Define.OPTION_LAST_SCORE, nNewPoint);
+				CXMLManager.SetOptionData(Define.OPTIONTYPE_POINT, nNewPoint);
 
 				StopCoroutine("AchiveEffectShow");
 				StartCoroutine("AchiveEffectShow");
@@ -1130,7 +1130,7 @@ public class UIMain : MonoBehaviour
 		case 1:
 		case 2:
 			CXMLManager.m_clsOptionData.m_nShoesKind = nShopKind - 1;
-			CXMLManager.SetOptionData(Define.OPTION_SHOES_KIND, CXMLManager.m_clsOptionData.m_nShoesKind);
+			CXMLManager.SetOptionData(Define.OPTIONTYPE_SHOESKIND, CXMLManager.m_clsOptionData.m_nShoesKind);
 
 			ShopInit();
 			m_csGameManager.ShoesChange(nShopKind - 1);
@@ -1140,7 +1140,7 @@ public class UIMain : MonoBehaviour
 		case 4:
 		case 5:
 			CXMLManager.m_clsOptionData.m_nBallKind = nShopKind - 3;
-			CXMLManager.SetOptionData(Define.OPTION_BALL_KIND, CXMLManager.m_clsOptionData.m_nBallKind);
+			CXMLManager.SetOptionData(Define.OPTIONTYPE_BALLKIND, CXMLManager.m_clsOptionData.m_nBallKind);
 			
 			ShopInit();
 			m_csGameManager.BallChange(nShopKind - 3);
@@ -1365,7 +1365,7 @@ public class UIMain : MonoBehaviour
 		case 0:
 			{
 				CXMLManager.m_clsOptionData.m_nBGM = (CXMLManager.m_clsOptionData.m_nBGM == 0 ? 1 : 0);
-				CXMLManager.SetOptionData(Define.OPTION_BGM, CXMLManager.m_clsOptionData.m_nBGM);
+				CXMLManager.SetOptionData(Define.OPTIONTYPE_BGM, CXMLManager.m_clsOptionData.m_nBGM);
 				
 				OptionInit();
 
@@ -1385,7 +1385,7 @@ public class UIMain : MonoBehaviour
 		case 1:
 			{
 				CXMLManager.m_clsOptionData.m_nEffect = (CXMLManager.m_clsOptionData.m_nEffect == 0 ? 1 : 0);
-				CXMLManager.SetOptionData(Define.OPTION_EFFECT, CXMLManager.m_clsOptionData.m_nEffect);
+				CXMLManager.SetOptionData(Define.OPTIONTYPE_EFFECT, CXMLManager.m_clsOptionData.m_nEffect);
 				
 				OptionInit();
 
@@ -1405,7 +1405,7 @@ public class UIMain : MonoBehaviour
 		case 2:
 			{
 				CXMLManager.m_clsOptionData.m_nGuide = (CXMLManager.m_clsOptionData.m_nGuide == 0 ? 1 : 0);
-				CXMLManager.SetOptionData(Define.OPTION_GUIDE, CXMLManager.m_clsOptionData.m_nGuide);
+				CXMLManager.SetOptionData(Define.OPTIONTYPE_GUIDE, CXMLManager.m_clsOptionData.m_nGuide);
 
 				OptionInit();
 
@@ -1421,7 +1421,7 @@ public class UIMain : MonoBehaviour
 			}
 			
 			m_csGameManager.CameraModeChange();
-			CXMLManager.SetOptionData(Define.OPTION_CAMERA_MODE, CXMLManager.m_clsOptionData.m_nCameraMode);
+			CXMLManager.SetOptionData(Define.OPTIONTYPE_CAMERAMODE, CXMLManager.m_clsOptionData.m_nCameraMode);
 			break;
 			
 		case 4:
@@ -1433,7 +1433,7 @@ public class UIMain : MonoBehaviour
 				nTouchKind = 0;
 			}
 			
-			CXMLManager.SetOptionData(Define.OPTION_CONTROL, nTouchKind);
+			CXMLManager.SetOptionData(Define.OPTIONTYPE_CONTROL, nTouchKind);
 
 			OptionInit();
 			break;
@@ -1726,15 +1726,15 @@ public class UIMain : MonoBehaviour
 			m_sptResultText[nTextIndex++].SetText(nPoint.ToString());
 		}
 		
-		int nOldPoint = CXMLManager.GetOptionData(Define.OPTION_LAST_SCORE);
+		int nOldPoint = CXMLManager.GetOptionData(Define.OPTIONTYPE_POINT);
 		if(nOldPoint < nTotalPoint)
 		{
 			m_uiNewRecord.SetButtonManualState(TOUCH_STATE.TS_DOWN);
 			m_csSoundManager.PlaySound(Define.SOUND_NEWRECORD);
 
 			// Net
-			int nShoesKind = CXMLManager.GetOptionData(Define.OPTION_SHOES_KIND);
-			int nBallKind = CXMLManager.GetOptionData(Define.OPTION_BALL_KIND);
+			int nShoesKind = CXMLManager.GetOptionData(Define.OPTIONTYPE_SHOESKIND);
+			int nBallKind = CXMLManager.GetOptionData(Define.OPTIONTYPE_BALLKIND);
 			NetManager._RecordReg((uint)nTotalPoint, (byte)nShoesKind, (byte)nBallKind, CXMLManager.GetRegID());
 
 			// Platform Setting
@@ -1754,7 +1754,7 @@ public class UIMain : MonoBehaviour
 		}
 
 		m_sptResultText[5].SetText(nTotalPoint.ToString());
-		CXMLManager.SetOptionData(Define.OPTION_LAST_SCORE, nTotalPoint);
+		CXMLManager.SetOptionData(Define.OPTIONTYPE_POINT, nTotalPoint);
 	}
 	
 	// In GameManager Only

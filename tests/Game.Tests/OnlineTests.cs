@@ -101,7 +101,7 @@ public class OnlineTests
 			TestData.Use();
 			CXMLManager.Init();
 			CXMLManager.SetRegID("KR_12345");
-			CXMLManager.SetOptionData(Define.OPTION_LAST_SCORE, 7);
+			CXMLManager.SetOptionData(Define.OPTIONTYPE_POINT, 7);
 			TestData.BootToMenu(m_host);
 			Assert.True(PlayGameServices.isSignedIn());
 
@@ -109,7 +109,7 @@ public class OnlineTests
 			m_host.Execute("wait 1.2");
 			Assert.False(Button("1.Match").m_isNoUse);
 			Assert.Equal("OnlinePlay", CXMLManager.GetRegID());
-			Assert.Equal(0, CXMLManager.GetOptionData(Define.OPTION_LAST_SCORE));
+			Assert.Equal(0, CXMLManager.GetOptionData(Define.OPTIONTYPE_POINT));
 
 			m_host.Execute("tap 0.Relogin");
 			m_host.Execute("wait 0.2");

@@ -57,7 +57,7 @@ public class PlayTests
 		Assert.Equal(GAME_STATE.RESULT, TestData.Game().m_eGameState);
 		Assert.Equal("1", Text("ResultKick"));
 		Assert.Equal("1", Text("ResultTotal"));
-		Assert.Equal(1, CXMLManager.GetOptionData(Define.OPTION_LAST_SCORE));
+		Assert.Equal(1, CXMLManager.GetOptionData(Define.OPTIONTYPE_POINT));
 		// The game's frames were saved as a recording when it ended.
 		Assert.True(Directory.GetFiles(TestData.Path + "/Resources", "_Play_*.xml").Length > strBefore.Length);
 	}
@@ -194,10 +194,10 @@ public class ShopAndOptionTests
 		TestData.Use();
 		CXMLManager.Init();
 		CXMLManager.ClearScore();
-		CXMLManager.SetOptionData(Define.OPTION_LAST_SCORE, nBest);
+		CXMLManager.SetOptionData(Define.OPTIONTYPE_POINT, nBest);
 		CXMLManager.SetOptionData(Define.OPTION_BALL_INFO_LOCK, 1);
-		CXMLManager.SetOptionData(Define.OPTION_SHOES_KIND, 0);
-		CXMLManager.SetOptionData(Define.OPTION_BALL_KIND, 0);
+		CXMLManager.SetOptionData(Define.OPTIONTYPE_SHOESKIND, 0);
+		CXMLManager.SetOptionData(Define.OPTIONTYPE_BALLKIND, 0);
 		TestData.BootToMenu(m_host);
 	}
 
@@ -210,8 +210,8 @@ public class ShopAndOptionTests
 		m_host.Execute("wait 1.2");
 		m_host.Execute("tap 2.Shoes1");
 		m_host.Execute("tap 5.Ball2");
-		Assert.Equal(1, CXMLManager.GetOptionData(Define.OPTION_SHOES_KIND));
-		Assert.Equal(2, CXMLManager.GetOptionData(Define.OPTION_BALL_KIND));
+		Assert.Equal(1, CXMLManager.GetOptionData(Define.OPTIONTYPE_SHOESKIND));
+		Assert.Equal(2, CXMLManager.GetOptionData(Define.OPTIONTYPE_BALLKIND));
 		Assert.Same(csGame.m_matChar[2], csGame.m_skinRenderChar.sharedMaterials[2]);
 		Assert.Same(csGame.m_meshFootBall[2], csGame.m_objRealBall.GetComponent<MeshFilter>().mesh);
 
@@ -222,7 +222,7 @@ public class ShopAndOptionTests
 		Assert.Equal(0.9f, clrShirts.r, 2);
 		Assert.Equal(0.45f, clrShirts.g, 2);
 		m_host.Execute("tap 100.ColorOK");
-		Assert.Equal(229114114, CXMLManager.GetOptionData(Define.OPTION_TILT_ZERO_X_POS));
+		Assert.Equal(229114114, CXMLManager.GetOptionData(Define.OPTIONTYPE_COLORSHIRTS));
 		Assert.Equal(clrShirts.g, Shop(10).m_v4Color.g, 2);
 	}
 
@@ -242,7 +242,7 @@ public class ShopAndOptionTests
 		};
 		for (int i = 0; i < nBests.Length; ++i)
 		{
-			CXMLManager.SetOptionData(Define.OPTION_LAST_SCORE, nBests[i]);
+			CXMLManager.SetOptionData(Define.OPTIONTYPE_POINT, nBests[i]);
 			m_host.Execute("tap 2.Shop");
 			m_host.Execute("wait 1.2");
 			Assert.Equal(isOpen[i][0], !Shop(2).m_isNoUse);
@@ -259,11 +259,11 @@ public class ShopAndOptionTests
 	public void OptionsAreObeyedAtOnceAndKeptAfterABoot()
 	{
 		TestData.BootToMenu(m_host);
-		CXMLManager.SetOptionData(Define.OPTION_BGM, 1);
-		CXMLManager.SetOptionData(Define.OPTION_EFFECT, 1);
-		CXMLManager.SetOptionData(Define.OPTION_GUIDE, 1);
-		CXMLManager.SetOptionData(Define.OPTION_CAMERA_MODE, 1);
-		CXMLManager.SetOptionData(Define.OPTION_CONTROL, 0);
+		CXMLManager.SetOptionData(Define.OPTIONTYPE_BGM, 1);
+		CXMLManager.SetOptionData(Define.OPTIONTYPE_EFFECT, 1);
+		CXMLManager.SetOptionData(Define.OPTIONTYPE_GUIDE, 1);
+		CXMLManager.SetOptionData(Define.OPTIONTYPE_CAMERAMODE, 1);
+		CXMLManager.SetOptionData(Define.OPTIONTYPE_CONTROL, 0);
 		CSoundManager csSound = LoadingManager.GetSoundManager();
 		m_host.Execute("tap 3.Option");
 		m_host.Execute("wait 1.2");
@@ -277,10 +277,10 @@ public class ShopAndOptionTests
 		Assert.Equal(Define.V2_CAMERAMODE2.y, TestData.Game().m_clsCameraControl.m_fCamDistance);
 
 		m_host.Boot();
-		Assert.Equal(0, CXMLManager.GetOptionData(Define.OPTION_BGM));
-		Assert.Equal(0, CXMLManager.GetOptionData(Define.OPTION_EFFECT));
-		Assert.Equal(0, CXMLManager.GetOptionData(Define.OPTION_GUIDE));
-		Assert.Equal(2, CXMLManager.GetOptionData(Define.OPTION_CAMERA_MODE));
-		Assert.Equal(1, CXMLManager.GetOptionData(Define.OPTION_CONTROL));
+		Assert.Equal(0, CXMLManager.GetOptionData(Define.OPTIONTYPE_BGM));
+		Assert.Equal(0, CXMLManager.GetOptionData(Define.OPTIONTYPE_EFFECT));
+		Assert.Equal(0, CXMLManager.GetOptionData(Define.OPTIONTYPE_GUIDE));
+		Assert.Equal(2, CXMLManager.GetOptionData(Define.OPTIONTYPE_CAMERAMODE));
+		Assert.Equal(1, CXMLManager.GetOptionData(Define.OPTIONTYPE_CONTROL));
 	}
 }

@@ -170,8 +170,8 @@ public class ServerTests : IDisposable
 		TestData.Use();
 		CXMLManager.Init();
 		CXMLManager.SetOptionData(Define.OPTION_BALL_INFO_LOCK, nReward == 2 ? 0 : 1);
-		CXMLManager.SetOptionData(Define.OPTION_SHOES_KIND, 1);
-		CXMLManager.SetOptionData(Define.OPTION_BALL_KIND, 2);
+		CXMLManager.SetOptionData(Define.OPTIONTYPE_SHOESKIND, 1);
+		CXMLManager.SetOptionData(Define.OPTIONTYPE_BALLKIND, 2);
 		try
 		{
 			m_host.Boot();
@@ -181,13 +181,13 @@ public class ServerTests : IDisposable
 			if (nReward == 1)
 			{
 				Assert.Equal(0, CXMLManager.GetOptionData(Define.OPTION_BALL_INFO_LOCK));
-				Assert.Equal(1, CXMLManager.GetOptionData(Define.OPTION_SHOES_KIND));
+				Assert.Equal(1, CXMLManager.GetOptionData(Define.OPTIONTYPE_SHOESKIND));
 			}
 			else if (nReward == 2)
 			{
 				Assert.Equal(1, CXMLManager.GetOptionData(Define.OPTION_BALL_INFO_LOCK));
-				Assert.Equal(0, CXMLManager.GetOptionData(Define.OPTION_SHOES_KIND));
-				Assert.Equal(0, CXMLManager.GetOptionData(Define.OPTION_BALL_KIND));
+				Assert.Equal(0, CXMLManager.GetOptionData(Define.OPTIONTYPE_SHOESKIND));
+				Assert.Equal(0, CXMLManager.GetOptionData(Define.OPTIONTYPE_BALLKIND));
 			}
 			else
 			{
@@ -207,8 +207,8 @@ public class ServerTests : IDisposable
 		finally
 		{
 			CXMLManager.SetOptionData(Define.OPTION_BALL_INFO_LOCK, 1);
-			CXMLManager.SetOptionData(Define.OPTION_SHOES_KIND, 0);
-			CXMLManager.SetOptionData(Define.OPTION_BALL_KIND, 0);
+			CXMLManager.SetOptionData(Define.OPTIONTYPE_SHOESKIND, 0);
+			CXMLManager.SetOptionData(Define.OPTIONTYPE_BALLKIND, 0);
 		}
 	}
 
