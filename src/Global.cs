@@ -7,44 +7,44 @@ internal class Global
     public static string ParseSpeedToString(float fSpeed)
     {
         //  ball 속도
-        if (fSpeed < 0.00001f)
+        if (fSpeed < Define.FLOAT_ZERO)
         {
             return "000.00";
         }
 
         string szNum = fSpeed.ToString(CultureInfo.InvariantCulture);
-        string[] buf = szNum.Split('.');
-        if (buf.Length == 1)
+        string[] szParts = szNum.Split('.');
+        if (szParts.Length == 1)
         {
-            buf = new string[] { szNum, "00" };
+            szParts = new string[] { szNum, "00" };
         }
 
-        string temp1 = buf[0];
-        string temp2 = buf[1];
+        string szWhole = szParts[0];
+        string szFraction = szParts[1];
 
         // The fraction is cut to two digits, not rounded, so 12.345 gives "12.34". The whole part
         // is not padded.
-        if (temp2.Length > 2)
+        if (szFraction.Length > 2)
         {
-            temp2 = temp2.Remove(2);
+            szFraction = szFraction.Remove(2);
         }
-        else if (temp2.Length < 2)
+        else if (szFraction.Length < 2)
         {
             for (; ; )
             {
-                if (temp2.Length == 2)
+                if (szFraction.Length == 2)
                 {
                     break;
                 }
                 else
                 {
-                    temp2 += "0";
+                    szFraction += "0";
                     continue;
                 }
             }
         }
 
-        return temp1 + "." + temp2;
+        return szWhole + "." + szFraction;
     }
 
     public static string ParseTimeToString(float fTime, bool isExact)
@@ -145,48 +145,48 @@ internal class Global
 
     public static string ParseAngleToString(float fAngel)
     {
-        if (fAngel < 0.00001f)
+        if (fAngel < Define.FLOAT_ZERO)
         {
             return "00.00";
         }
 
         string szNum = fAngel.ToString(CultureInfo.InvariantCulture);
-        string[] buf = szNum.Split('.');
-        if (buf.Length == 1)
+        string[] szParts = szNum.Split('.');
+        if (szParts.Length == 1)
         {
-            buf = new string[] { szNum, "00" };
+            szParts = new string[] { szNum, "00" };
         }
 
-        string temp1 = buf[0];
-        string temp2 = buf[1];
+        string szWhole = szParts[0];
+        string szFraction = szParts[1];
 
-        if (temp2.Length > 2)
+        if (szFraction.Length > 2)
         {
-            temp2 = temp2.Remove(2);
+            szFraction = szFraction.Remove(2);
         }
-        else if (temp2.Length < 2)
+        else if (szFraction.Length < 2)
         {
             for (; ; )
             {
-                if (temp2.Length == 2)
+                if (szFraction.Length == 2)
                 {
                     break;
                 }
                 else
                 {
-                    temp2 += "0";
+                    szFraction += "0";
                     continue;
                 }
             }
         }
 
         // Angles get a two-digit whole part, so 5.5 gives "05.50".
-        if (temp1.Length < 2)
+        if (szWhole.Length < 2)
         {
-            temp1 = "0" + temp1;
+            szWhole = "0" + szWhole;
         }
 
-        return temp1 + "."+ temp2;
+        return szWhole + "."+ szFraction;
     }
 
     //  radian To degree
