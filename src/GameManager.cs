@@ -304,7 +304,7 @@ public partial class GameManager : MonoBehaviour
 				}
 				// A ball lying still below height 2.7 never fires a bounce, so it is counted as a
 				// miss here, at most once per 10 s check.
-				if (m_trsBall.rigidbody.velocity.magnitude < 0.00001f) // 공이 정지되었는지 확인한다.
+				if (m_trsBall.rigidbody.velocity.magnitude < Define.FLOAT_ZERO) // 공이 정지되었는지 확인한다.
 				{
 					if (m_trsBall.position.y < 2.7f)
 					{
@@ -342,7 +342,7 @@ public partial class GameManager : MonoBehaviour
 	/// </summary>
 	private void SetBallPhysics()
 	{
-		if (m_fWindForce > 0.00001f)
+		if (m_fWindForce > Define.FLOAT_ZERO)
 		{
 			m_trsBall.rigidbody.AddForce(m_v3WindDir * m_fWindForce);
 		}
@@ -651,7 +651,7 @@ public partial class GameManager : MonoBehaviour
 		if (nKind == m_nActionKind && m_clsMainCharAni.IsPlaying(strBodyName))
 		{
 			Vector3 v3CheckBall = m_trsBall.rigidbody.velocity.normalized;
-			if (v3CheckBall.y < -0.00001f)
+			if (v3CheckBall.y < Define.MFLOAT_ZERO)
 			{
 				// 정지되는 부분 체크
 				if (m_trsBall.rigidbody.velocity.magnitude > 1)
@@ -1886,7 +1886,7 @@ public partial class GameManager : MonoBehaviour
 		{
 			m_fClickDownTime = Time.time;
 		}
-		else if (m_isClickMove && isCheckMove && m_fClickDownTime > 0.00001f)
+		else if (m_isClickMove && isCheckMove && m_fClickDownTime > Define.FLOAT_ZERO)
 		{
 			// Example: option 0 uses factor 1.5, so holding for 0.5 s gives 0.5 × 1.5 × 2 = 1.5.
 			// The option sets a floor (0.4/0.2/0.5/0.7) and the cap is 3.
@@ -2163,7 +2163,7 @@ public partial class GameManager : MonoBehaviour
 	private void TestCodeKickSync()
 	{
 		// 테스트 코드
-		if (m_fAutoTargetHigh < 0.00001f)
+		if (m_fAutoTargetHigh < Define.FLOAT_ZERO)
 		{
 			return;
 		}

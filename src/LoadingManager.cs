@@ -104,7 +104,7 @@ class LoadingManager : MonoBehaviour
         {
             // A timer of zero marks the first frame of a new load, so SetLoading runs once per
             // load.
-            if (Mathf.Abs(m_fLoadingMaxTime) <= 0.00001f)
+            if (Mathf.Abs(m_fLoadingMaxTime) <= Define.FLOAT_ZERO)
             {
                 SetLoading();
             }
