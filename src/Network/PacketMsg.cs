@@ -40,8 +40,7 @@ namespace Network{
 
         public void SetID(ushort uID)
         {
-            byte[] temp = new byte[2];
-            temp = BitConverter.GetBytes(uID);
+            byte[] temp = BitConverter.GetBytes(uID);
             Buffer.BlockCopy(temp, 0, m_buf, 3, 2);
         }
 
@@ -57,8 +56,7 @@ namespace Network{
 
         public void SetIsEncrypt(byte bEncrypt)
         {
-            byte[] temp = new byte[1];
-            temp = BitConverter.GetBytes((short)bEncrypt);
+            byte[] temp = BitConverter.GetBytes((short)bEncrypt);
             Buffer.BlockCopy(temp, 0, m_buf, 2, 1);
         }
 
@@ -66,72 +64,62 @@ namespace Network{
         {
             Buffer.BlockCopy(buf, 0, m_buf, m_nWrOff + 10, nSize);
             m_nWrOff += nSize;
-            byte[] temp = new byte[2];
-            temp = BitConverter.GetBytes(m_nWrOff);
+            byte[] temp = BitConverter.GetBytes(m_nWrOff);
             Buffer.BlockCopy(temp, 0, m_buf, 0, 2);
         }
         /////////////////////////////////////////
         public void Write(byte arg)
         {
-            byte[] tempID= new byte[1];
-            tempID = BitConverter.GetBytes((Int16)arg);
-            Write(tempID, (ushort)1);
+            byte[] tempID = BitConverter.GetBytes((Int16)arg);
+            Write(tempID, 1);
         }
 
         public void Write(double arg)
         {
-            byte[] tempID= new byte[8];
-            tempID = BitConverter.GetBytes(arg);
-            Write(tempID, (ushort)8);
+            byte[] tempID = BitConverter.GetBytes(arg);
+            Write(tempID, 8);
         }
 
         public void Write(Int16 arg)
         {
-            byte[] tempID= new byte[2];
-            tempID = BitConverter.GetBytes(arg);
-            Write(tempID, (ushort)2);
+            byte[] tempID = BitConverter.GetBytes(arg);
+            Write(tempID, 2);
         }
 
         public void Write(int arg)
         {
-            byte[] tempID= new byte[4];
-            tempID = BitConverter.GetBytes(arg);
-            Write(tempID, (ushort)4);
+            byte[] tempID = BitConverter.GetBytes(arg);
+            Write(tempID, 4);
         }
 
         public void Write(Int64 arg)
         {
-            byte[] tempID= new byte[8];
-            tempID = BitConverter.GetBytes(arg);
-            Write(tempID, (ushort)8);
+            byte[] tempID = BitConverter.GetBytes(arg);
+            Write(tempID, 8);
         }
 
         public void Write(float arg)
         {
-            byte[] tempID= new byte[4];
-            tempID = BitConverter.GetBytes(arg);
-            Write(tempID, (ushort)4);
+            byte[] tempID = BitConverter.GetBytes(arg);
+            Write(tempID, 4);
         }
 
         public void Write(UInt16 arg)
         {
-            byte[] tempID= new byte[2];
-            tempID = BitConverter.GetBytes(arg);
-            Write(tempID, (ushort)2);
+            byte[] tempID = BitConverter.GetBytes(arg);
+            Write(tempID, 2);
         }
 
         public void Write(UInt32 arg)
         {
-            byte[] tempID= new byte[4];
-            tempID = BitConverter.GetBytes(arg);
-            Write(tempID, (ushort)4);
+            byte[] tempID = BitConverter.GetBytes(arg);
+            Write(tempID, 4);
         }
 
         public void Write(UInt64 arg)
         {
-            byte[] tempID= new byte[8];
-            tempID = BitConverter.GetBytes(arg);
-            Write(tempID, (ushort)8);
+            byte[] tempID = BitConverter.GetBytes(arg);
+            Write(tempID, 8);
         }
 
         public void Write(string arg)
