@@ -9,7 +9,7 @@ class TestInit : MonoBehaviour
     {
         CXMLManager.Init();
 
-        if( m_isServerConnect && (Object)m_clsConnetManager != null )
+        if( m_isServerConnect && m_clsConnetManager != null )
         {
             m_clsConnetManager.AutoConnect();
         }
