@@ -133,8 +133,8 @@ namespace Network{
             {
                 tempID[i++] = b;
             }
-            tempID[len - 2] = (byte)0;
-            tempID[len - 1] = (byte)0;
+            tempID[len - 2] = 0;
+            tempID[len - 1] = 0;
 
             Write(len);
 
