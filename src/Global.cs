@@ -95,21 +95,6 @@ internal class Global
             {
                 strMilliseconds = strMilliseconds.Remove(2);
             }
-            else if (strMilliseconds.Length < 2)
-            {
-                for (; ; )
-                {
-                    if (strMilliseconds.Length == 2)
-                    {
-                        break;
-                    }
-                    else
-                    {
-                        strMilliseconds = ("0" + strMilliseconds);
-                        continue;
-                    }
-                }
-            }
 
             // With isExact false, two real millisecond digits are kept and a random digit from 0 to
             // 8 is added as the third, so the text stays three places wide.
@@ -117,27 +102,11 @@ internal class Global
         }
         else
         {
-            // With isExact set, milliseconds are left-padded to three digits, so 5 ms shows as
-            // "005".
+            // With isExact set, the three digits padded above are kept, so 5 ms shows as "005".
             if (strMilliseconds.Length > 3)
             {
                 strMilliseconds = strMilliseconds.Remove(3);
             }
-            else if (strMilliseconds.Length < 3)
-            {
-                for (; ; )
-                {
-                    if (strMilliseconds.Length == 3)
-                    {
-                        break;
-                    }
-                    else
-                    {
-                        strMilliseconds = ("0" + strMilliseconds);
-                        continue;
-                    }
-                }
-            }      
         }
 
         return strSeconds + strMilliseconds;
